@@ -1,0 +1,6 @@
+public class BaseSearchKindInfoClass
+{
+	public string image = string.Empty;
+
+	public string name = string.Empty;
+}

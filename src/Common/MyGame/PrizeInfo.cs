@@ -1,0 +1,6 @@
+public class PrizeInfo
+{
+	public string prizeName;
+
+	public CardSampleInfoClass card = new CardSampleInfoClass();
+}
