@@ -1,5 +1,5 @@
 using UnityEngine;
-using WindowManager;
+using static WindowManager;
 using System.Collections.Generic;
 
 public partial class GetServerDataControler

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Spring.DataBind;
 /// <summary>
 /// 图片加载控制
 /// </summary>

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using WindowManager;
+using static WindowManager;
 
 /// <summary>
 /// 获取服务器数据的类

@@ -1,0 +1,4 @@
+public static class ToolScript
+{
+    public delegate void LoadFinishDelegate(UITexture texture);
+}

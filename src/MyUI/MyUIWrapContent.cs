@@ -1,0 +1,1 @@
+public class MyUIWrapContent : UIWrapContent { }
