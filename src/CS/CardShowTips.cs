@@ -77,7 +77,7 @@ public class CardShowTips: MonoBehaviour {
 
 	public void ShareSuccessForThree(string Platform) {
 		if(info != null) {
-			GetServerDataControler.GDC.Share(gameObject, ((int)info.cardType).ToString() , Platform, info.id);
+			GetServerDataControler.GDC.Share(gameObject, ((int)info.cardType).ToString() , Platform, info.id, string.Empty);
 		}
 	}
 	public void ShareReceived() {

@@ -5958,4 +5958,15 @@ public partial class GetServerDataControler
 		}
     }
 	
+
+    /// <summary>
+    /// 解析 "x,y" 形式的坐标
+    /// </summary>
+    public static void GetIntFromString(out int x, out int y, string info)
+    {
+        string[] parts = info.Split(',', '|', ';');
+        int.TryParse(parts[0], out x);
+        y = 0;
+        if (parts.Length > 1) int.TryParse(parts[1], out y);
+    }
 }

@@ -222,7 +222,7 @@ public class BuyWindowController : TipWindowParent {
 	}
 
 	public void OnClickAddMoney(){
-		WindowManager.sInstance.ShowTip(WindowManager.sInstance.currentTipState, null, null);
+		WindowManager.sInstance.ShowTip(WindowManager.sInstance.currentTipState, (WindowManager.CallBack)null, null);
 	}
 
 	public void RechargeSuccess(){

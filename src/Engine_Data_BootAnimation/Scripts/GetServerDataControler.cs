@@ -46,13 +46,14 @@ public partial class GetServerDataControler
     }
 
 
-    void CallBackFunction(GameObject windows, Action action, string functionName, object[] ParameterInfo = null)
+    void CallBackFunction(GameObject windows, Action action, string functionName, params object[] ParameterInfo)
     {
         if (windows != null)
         {
             if (NGUITools.GetActive(windows))
             {
                 action();
+                return;
             }
             else
             {

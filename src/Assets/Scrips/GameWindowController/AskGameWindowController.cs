@@ -717,9 +717,9 @@ public class AskGameWindowController : MonoBehaviour {
 
 	public void OnClickBuy(){
 		if (AllTempData.sInstance.isVisitor) {
-			WindowManager.sInstance.ShowTip(TipManagerState.WMS_VistorLogin,null,null);
+			WindowManager.sInstance.ShowTip(TipManagerState.WMS_VistorLogin, (WindowManager.CallBack)null, null);
 		}else{
-			WindowManager.sInstance.ShowTip(TipManagerState.WMS_ShopFromNormal,null,null);
+			WindowManager.sInstance.ShowTip(TipManagerState.WMS_ShopFromNormal, (WindowManager.CallBack)null, null);
 		}
 	}
 

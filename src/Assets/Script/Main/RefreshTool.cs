@@ -135,7 +135,7 @@ public class RefreshTool : MonoBehaviour
 		onStoppedMoving();
 	}
 
-	public void SetBaseInfo(MyUIScrollView temp, bool closeUpLabel, bool closeDownLabel)
+	public void SetBaseInfo(MyUIScrollView temp, bool closeUpLabel, bool closeDownLabel = false)
 	{
 		TargetUIScrollView = temp;
 		if (TargetUIScrollView != null)
@@ -254,7 +254,7 @@ public class RefreshTool : MonoBehaviour
 		makeCheck = false;
 	}
 
-	public void SetLineValue(int minValue, int maxValue)
+	public void SetLineValue(int minValue, int maxValue = 0)
 	{
 		min = minValue;
 		max = maxValue;

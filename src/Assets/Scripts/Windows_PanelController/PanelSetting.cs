@@ -148,13 +148,13 @@ public class PanelSetting : MonoBehaviour {
 	}
 	
 	public void ShowProtocol(){
-		WindowManager.sInstance.ShowTip(TipManagerState.WMS_Protocol,null,null);
+		WindowManager.sInstance.ShowTip(TipManagerState.WMS_Protocol, (WindowManager.CallBack)null, null);
 	}
 	
 		
 	public void SetInvCodeSuccess(){
 		Debug.Log("success");
-		WindowManager.sInstance.ShowTip(TipManagerState.WMS_OpenBoxAnimationTip,null,null);
+		WindowManager.sInstance.ShowTip(TipManagerState.WMS_OpenBoxAnimationTip, (WindowManager.CallBack)null, null);
 		ToolScript.DisActiveObj(ErrorTip);
 	}
 	public void SetInvCodeFail(){

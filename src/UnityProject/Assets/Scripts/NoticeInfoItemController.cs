@@ -339,7 +339,7 @@ public class NoticeInfoItemController : MonoBehaviour
 			{
 				if(AllTempData.sInstance.isVisitor)
 				{
-					WindowManager.sInstance.ShowTip(TipManagerState.WMS_VistorLogin, null, null);
+					WindowManager.sInstance.ShowTip(TipManagerState.WMS_VistorLogin, (WindowManager.CallBack)null, null);
 				}
 				else
 				{

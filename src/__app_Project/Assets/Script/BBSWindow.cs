@@ -320,7 +320,7 @@ public class BBSWindow : LoopAndRefreshBase
     {
 		if (AllTempData.sInstance.isVisitor)
 		{
-			WindowManager.sInstance.ShowTip(TipManagerState.WMS_VistorLogin, null, null);
+			WindowManager.sInstance.ShowTip(TipManagerState.WMS_VistorLogin, (WindowManager.CallBack)null, null);
 			return;
 		}
 

@@ -441,7 +441,7 @@ public class BuyCardWindowController : MonoBehaviour
 	public void OnClickCollect ()
 	{
 		if(AllTempData.sInstance.isVisitor){
-			WindowManager.sInstance.ShowTip(TipManagerState.WMS_VistorLogin, null, null);
+			WindowManager.sInstance.ShowTip(TipManagerState.WMS_VistorLogin, (WindowManager.CallBack)null, null);
 		}else{
 			if (info != null && !waitCollect) {
 				waitCollect = true;

@@ -1,0 +1,216 @@
+// The start: does the Unity player's and the first scene's part, and no more. It sets Application's paths,
+// creates the scene's objects, registers the prefab table (prefab name -> scripts on it) and runs the frame loop,
+// taking the touch screen's part from standard input, one command a line.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using cn.sharesdk.unity3d;
+
+namespace Brirofen.Player
+{
+    public static class Player
+    {
+        // Windows (AllTempData.WindowPath()), tips (TipWindowPath()) and the scene object, by prefab name.
+        public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
+        {
+            { "Scene", new[] { typeof(ShareSDK), typeof(AndroidAndIos), typeof(CoroutineProvider), typeof(Loom) } },
+            { "mainMenuPrefab", new[] { typeof(MainMenuController) } },
+            { "FirstWindow", new[] { typeof(FirstWindowController) } },
+            { "LoginWindow", new[] { typeof(LoginWindowController) } },
+            { "InviteWindow", new[] { typeof(InviteWindowController) } },
+            { "RecommendWindow", new[] { typeof(RecommendWindowController) } },
+            { "CareWindow", new[] { typeof(CareWindowController) } },
+            { "PanelWorld", new[] { typeof(PanelWorld) } },
+            { "PanelWorld1", new[] { typeof(PanelWorldController1) } },
+            { "PanelSetting", new[] { typeof(PanelSetting) } },
+            { "SearchWindow", new[] { typeof(SearchWindowController) } },
+            { "PanelBBSWindow", new[] { typeof(BBSWindow) } },
+            { "PanelBBSWindow1", new[] { typeof(BBSWindow) } },
+            { "PanelBBSWindow2", new[] { typeof(BBSWindow) } },
+            { "PanelBBSWindow3", new[] { typeof(BBSWindow) } },
+            { "UserInfoWindow", new[] { typeof(UserInfoController) } },
+            { "MyFollowWindow", new[] { typeof(MyFollowWindowController) } },
+            { "MyFansWindow", new[] { typeof(MyFansWindowController) } },
+            { "HomePage", new[] { typeof(HomePageWindow) } },
+            { "MyCardListWindow", new[] { typeof(MyCardListWindowController) } },
+            { "MyCollectListWindow", new[] { typeof(MyCollectListWindowController) } },
+            { "NoticeListWindow", new[] { typeof(NoticeWindowController) } },
+            { "AllNoticeWindow", new[] { typeof(NoticeWindowController) } },
+            { "CardNoticeListWindow", new[] { typeof(CardNoticeWindowController) } },
+            { "CardShowWindow", new[] { typeof(CardShowWindow) } },
+            { "MyUserInfoSetWindow", new[] { typeof(SetOwnInfo) } },
+            { "CrowdfundingInfoWindow", new[] { typeof(CrowdfundingInfoWindowController) } },
+            { "CandidatesInfoWindow", new[] { typeof(CandidatesInfoWindowController) } },
+            { "StoryInfoWindow", new[] { typeof(StoryInfoWindowController) } },
+            { "StoryReadWindow", new[] { typeof(StoryReadWindowController) } },
+            { "GameWindowNew", new[] { typeof(GameWindowController) } },
+            { "FloorDetils", new[] { typeof(FloorDetils) } },
+            { "NoticeFloorDetils", new[] { typeof(NoticeFloorDetils) } },
+            { "AskGameWindow", new[] { typeof(AskGameWindowController) } },
+            { "BuyCardInfoWindow", new[] { typeof(BuyCardWindowController) } },
+            { "BuyCardCellMoreWindow", new[] { typeof(BuyCardCellMoreWindowController) } },
+            { "ShowStoreGoodsInfoWindow", new[] { typeof(ShowStoreGoodsInfoWindowController) } },
+            { "UserInfoChangeWindow", new[] { typeof(UserInfoChangeWindowController) } },
+            { "SouvenirDetailWindow", new[] { typeof(SouvenirDetailWindow) } },
+            { "SouvenirStoreDetailWindow", new[] { typeof(SouvenirDetailWindow) } },
+            { "OrderDetailWindow", new[] { typeof(OrderDetailWindowController) } },
+            { "ActiveWindow", new[] { typeof(ActiveWindowController) } },
+            { "GameOCrowWindow", new[] { typeof(GameCrowWindowController) } },
+            { "GameCrowDetailWindow", new[] { typeof(GameCrowDetailWindowController) } },
+            { "NewTipsWindow", new[] { typeof(ShowNewTipsItem) } },
+            { "FishWindow", new[] { typeof(FishWindowController) } },
+            { "BigImageWindow", new[] { typeof(BigImageWindowController) } },
+            { "BoxTipWindow", new[] { typeof(BoxTipWindowController) } },
+            { "BuyCardTipWindow", new[] { typeof(SureBuyCardTipController) } },
+            { "BuyWindow", new[] { typeof(BuyWindowController) } },
+            { "CandidatesSendWindow", new[] { typeof(CandidatesSendWindowController) } },
+            { "DeleteWindow", new[] { typeof(DeleteWindowController) } },
+            { "GoToAskTipWindow", new[] { typeof(GoToAskTipWindowController) } },
+            { "GuideWindow", new[] { typeof(GuideWindowController) } },
+            { "GuideWindowCheck", new[] { typeof(GuideWindowCheckController) } },
+            { "NewVersionWindow", new[] { typeof(NewVersionWindowController) } },
+            { "NormalProtocolWindow", new[] { typeof(NormalProtocolWindowController) } },
+            { "OpenBoxAnimation", new[] { typeof(OpenBoxAnimationController) } },
+            { "OutAskTipWindow", new[] { typeof(OutAskWinController) } },
+            { "OutTipWindow", new[] { typeof(OutTipController) } },
+            { "PrizeTipWindow", new[] { typeof(PrizeWindowController) } },
+            { "ProtocolWindow", new[] { typeof(ProtocolWindowController) } },
+            { "ReportWindow", new[] { typeof(ReportWindowController) } },
+            { "RewardTipWindow", new[] { typeof(RewardTipWindowController) } },
+            { "ShareWindow", new[] { typeof(ShareWindowController) } },
+            { "SingleTipWindow", new[] { typeof(SingleTipWindowController) } },
+            { "TextTipWindow", new[] { typeof(TextTipWindowController) } },
+            { "TicketBuyOrChangeWindow", new[] { typeof(ChangeMoneyWindowController) } },
+            { "VistorLoginWindow", new[] { typeof(VistorLoginController) } },
+        };
+
+        public static Camera UICamera { get; private set; }
+
+        // Sets the paths, registers the prefabs and creates the first scene's objects.
+        public static void Boot(string persistentDataPath)
+        {
+            string baseDir = AppContext.BaseDirectory;
+            Directory.CreateDirectory(persistentDataPath);
+            EngineLoop.Setup(baseDir, persistentDataPath, Path.Combine(baseDir, "StreamingAssets"), Path.Combine(baseDir, "Resources"));
+            foreach (var prefab in Prefabs) EngineLoop.RegisterPrefab(prefab.Key, prefab.Value);
+            EngineLoop.RegisterPlacement("myUIWrapContent", "myUIScrollView");
+            EngineLoop.RegisterListLength("littleArray", 3);
+            GameObject camera = new GameObject("Camera");
+            camera.tag = "MainCamera";
+            UICamera = camera.AddComponent<Camera>();
+            new GameObject("BackList").tag = "BackList";
+            GameObject scene = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Scene"));
+            scene.name = "Scene";
+        }
+
+        // One touch command; returns what it prints.
+        public static string Execute(string line)
+        {
+            string[] words = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return string.Empty;
+            switch (words[0])
+            {
+                case "click":
+                    return Need(words, 2) ?? (Find(words[1]) is GameObject tapped ? (UITouch.Click(tapped) ? Run() : "nothing answers the tap on " + words[1]) : "no " + words[1]);
+                case "send":
+                    if (Need(words, 3) is string sendUsage) return sendUsage;
+                    GameObject target = Find(words[1]);
+                    if (target == null) return "no " + words[1];
+                    if (words.Length > 3) target.SendMessage(words[2], words[3], SendMessageOptions.RequireReceiver);
+                    else target.SendMessage(words[2], SendMessageOptions.RequireReceiver);
+                    return Run();
+                case "type":
+                    if (Need(words, 2) is string typeUsage) return typeUsage;
+                    GameObject field = Find(words[1]);
+                    UIInput input = field == null ? null : field.GetComponent<UIInput>();
+                    if (input == null) return "no input " + words[1];
+                    input.value = line.Trim().Split(' ', 3).Length > 2 ? line.Trim().Split(' ', 3)[2] : string.Empty;
+                    return Run();
+                case "key":
+                    EngineLoop.PressKey(KeyCode.Escape);
+                    return Run();
+                case "wait":
+                    EngineLoop.RunSeconds(words.Length > 1 ? float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) : 1f);
+                    return string.Empty;
+                case "dump":
+                    { var sb = new StringBuilder(); void D(Transform t, string ind) { sb.Append(ind + t.gameObject.name + (t.gameObject.activeSelf ? "" : " (off)") + " [" + string.Join(",", Array.ConvertAll(t.gameObject.GetComponents<Component>(), c => c.GetType().Name)) + "]\n"); for (int i = 0; i < t.childCount; i++) D(t.GetChild(i), ind + "  "); } D(Find(words[1]).transform, ""); return sb.ToString(); }
+                case "show":
+                    return Show();
+                case "quit":
+                    EngineLoop.Quit();
+                    return string.Empty;
+                default:
+                    return "unknown command " + words[0];
+            }
+        }
+
+        static string Need(string[] words, int count) => words.Length < count ? "usage: " + words[0] + " <path> ..." : null;
+
+        static string Run()
+        {
+            EngineLoop.RunSeconds(0.5f);
+            return string.Empty;
+        }
+
+        // The active object whose path (from the scene's root, or from the camera) ends with the given path.
+        public static GameObject Find(string path)
+        {
+            GameObject found = null;
+            Walk(o => { if (found == null && o.activeInHierarchy && ("/" + PathOf(o)).EndsWith("/" + path)) found = o; });
+            return found;
+        }
+
+        static void Walk(Action<GameObject> visit)
+        {
+            foreach (GameObject root in EngineLoop.Roots) WalkFrom(root.transform, visit);
+        }
+
+        static void WalkFrom(Transform t, Action<GameObject> visit)
+        {
+            visit(t.gameObject);
+            for (int i = 0; i < t.childCount; i++) WalkFrom(t.GetChild(i), visit);
+        }
+
+        static string PathOf(GameObject o)
+        {
+            string path = o.name;
+            for (Transform p = o.transform.parent; p != null && p != UICamera.transform; p = p.parent) path = p.name + "/" + path;
+            return path;
+        }
+
+        // The screen: each active label's path and text, and each active texture's path and image, under the open windows and tips.
+        public static string Show()
+        {
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i < UICamera.transform.childCount; i++)
+            {
+                WalkFrom(UICamera.transform.GetChild(i), o =>
+                {
+                    if (!o.activeInHierarchy) return;
+                    foreach (UILabel label in o.GetComponents<UILabel>())
+                        if (label.enabled && !string.IsNullOrEmpty(label.text)) sb.Append(PathOf(o)).Append(": ").Append(label.text.Replace("\n", "\\n")).Append('\n');
+                    foreach (UITexture texture in o.GetComponents<UITexture>())
+                        if (texture.enabled && texture.mainTexture != null) sb.Append(PathOf(o)).Append(": [image ").Append(texture.mainTexture.name).Append(' ').Append(texture.mainTexture.width).Append('x').Append(texture.mainTexture.height).Append("]\n");
+                });
+            }
+            return sb.ToString();
+        }
+
+        public static void Main(string[] args)
+        {
+            Boot(args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "PersistentData"));
+            EngineLoop.RunSeconds(1f);
+            string line;
+            while ((line = Console.ReadLine()) != null && !EngineLoop.QuitRequested)
+            {
+                Console.WriteLine("> " + line);
+                string output = Execute(line);
+                if (output.Length > 0) Console.Write(output.EndsWith("\n") ? output : output + "\n");
+                if (line.Trim() == "quit") return;
+            }
+            EngineLoop.Quit();
+        }
+    }
+}

@@ -1,0 +1,50 @@
+// Stand-in for ReYun Tracking (analytics service): logs each call and keeps it in Calls.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ReYunTrack
+{
+    static ReYunTrack instance;
+
+    public static ReYunTrack Instance
+    {
+        get
+        {
+            if (instance == null)
+                instance = new ReYunTrack();
+            return instance;
+        }
+    }
+
+    /// <summary>Every call made, in order, as "Method(arg, ...)".</summary>
+    public static List<string> Calls = new List<string>();
+
+    public void Track_Init(string appKey, string channelId)
+    {
+        Record("Track_Init(" + appKey + ", " + channelId + ")");
+    }
+
+    public void Track_SetEvent(string eventName)
+    {
+        Record("Track_SetEvent(" + eventName + ")");
+    }
+
+    public void Track_Register(string account)
+    {
+        Record("Track_Register(" + account + ")");
+    }
+
+    public void Track_Login(string account)
+    {
+        Record("Track_Login(" + account + ")");
+    }
+
+    static void Record(string call)
+    {
+        lock (Calls)
+        {
+            Calls.Add(call);
+        }
+        Debug.Log("[ReYun] " + call);
+    }
+}
