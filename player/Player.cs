@@ -20,10 +20,13 @@ namespace Brirofen.Player
             { "FirstWindow", new[] { typeof(FirstWindowController) } },
             { "LoginWindow", new[] { typeof(LoginWindowController) } },
             { "InviteWindow", new[] { typeof(InviteWindowController) } },
-            { "RecommendWindow", new[] { typeof(RecommendWindowController) } },
+            { "RecommendWindow", new[] { typeof(RecommendWindowController), typeof(LeftBoxButtonController) } },
             { "CareWindow", new[] { typeof(CareWindowController) } },
             { "PanelWorld", new[] { typeof(PanelWorld) } },
             { "PanelWorld1", new[] { typeof(PanelWorldController1) } },
+            { "hotAuthorParent", new[] { typeof(PanelWorldHotAuthorController) } },
+            { "hotStoryParent", new[] { typeof(PanelWorldHotStoryController) } },
+            { "theScrollView", new[] { typeof(UIScrollView) } },
             { "PanelSetting", new[] { typeof(PanelSetting) } },
             { "SearchWindow", new[] { typeof(SearchWindowController) } },
             { "PanelBBSWindow", new[] { typeof(BBSWindow) } },
@@ -59,6 +62,7 @@ namespace Brirofen.Player
             { "ActiveWindow", new[] { typeof(ActiveWindowController) } },
             { "GameOCrowWindow", new[] { typeof(GameCrowWindowController) } },
             { "GameCrowDetailWindow", new[] { typeof(GameCrowDetailWindowController) } },
+            { "spinePrefab", new[] { typeof(SpineController) } },
             { "NewTipsWindow", new[] { typeof(ShowNewTipsItem) } },
             { "FishWindow", new[] { typeof(FishWindowController) } },
             { "BigImageWindow", new[] { typeof(BigImageWindowController) } },
@@ -80,10 +84,12 @@ namespace Brirofen.Player
             { "ReportWindow", new[] { typeof(ReportWindowController) } },
             { "RewardTipWindow", new[] { typeof(RewardTipWindowController) } },
             { "ShareWindow", new[] { typeof(ShareWindowController) } },
+            { "CardDetaileds", new[] { typeof(UILabel), typeof(LabelGoTo) } },
             { "SingleTipWindow", new[] { typeof(SingleTipWindowController) } },
             { "TextTipWindow", new[] { typeof(TextTipWindowController) } },
             { "TicketBuyOrChangeWindow", new[] { typeof(ChangeMoneyWindowController) } },
             { "VistorLoginWindow", new[] { typeof(VistorLoginController) } },
+            { "VoteItem", new[] { typeof(VoteItemController), typeof(UIWidget) } },
         };
 
         public static Camera UICamera { get; private set; }
@@ -97,6 +103,38 @@ namespace Brirofen.Player
             foreach (var prefab in Prefabs) EngineLoop.RegisterPrefab(prefab.Key, prefab.Value);
             EngineLoop.RegisterPlacement("myUIWrapContent", "myUIScrollView");
             EngineLoop.RegisterListLength("littleArray", 3);
+            EngineLoop.RegisterHolder("CardDetaileds", "TextParent");
+            EngineLoop.RegisterHolder("CardImage", "ImageParent");
+            EngineLoop.RegisterHolder("VideoImg", "VideoParent");
+            EngineLoop.RegisterListLength("topBarBackground", 4);
+            EngineLoop.RegisterListLength("topBarTitle", 4);
+            EngineLoop.RegisterListLength("topBarPoint", 4);
+            EngineLoop.RegisterPlacement("parentWrapContent", "theScrollView");
+            EngineLoop.RegisterPlacement("theScrollView", "allStoryParent");
+            EngineLoop.RegisterListLength("AllWidgets", 8);
+            EngineLoop.RegisterHolder("newName", "newAuthor");
+            EngineLoop.RegisterHolder("newLv", "newLvBackground");
+            EngineLoop.RegisterListLength("widgetList", 7);
+            EngineLoop.RegisterEmptyField(typeof(ChapterImageItemController), "tempStoryReadWindowController");
+            EngineLoop.RegisterHolder("likeNumberLabel", "likeButton");
+            EngineLoop.RegisterPlacement("myUIWrapContent", "MainScroolView");
+            EngineLoop.RegisterHolder("numberLabel", "noticePoint");
+            EngineLoop.RegisterHolder("noticeNumber", "noticePoint");
+            EngineLoop.RegisterListLength("BtnChangeScroll", 4);
+            EngineLoop.RegisterListLength("infoObjList", 6);
+            EngineLoop.RegisterListLength("imageList", 4);
+            EngineLoop.RegisterHolder("headTexture", "head");
+            EngineLoop.RegisterHolder("choosePanelSaleInfoLabel", "choosePanelSaleInfo");
+            EngineLoop.RegisterHolder("OriginalPrice", "originalPriceParent");
+            EngineLoop.RegisterListLength("rewardHeadList", 10);
+            EngineLoop.RegisterListLength("chooseTypeList", 5);
+            EngineLoop.RegisterListLength("bloodList", 3);
+            EngineLoop.RegisterHolder("nextLabel", "nextButton");
+            EngineLoop.RegisterHolder("npcTipL", "npcLeft");
+            EngineLoop.RegisterPlacement("npcL", "npcLeft");
+            EngineLoop.RegisterHolder("npcTipR", "npcRight");
+            EngineLoop.RegisterPlacement("npcR", "npcRight");
+            EngineLoop.RegisterOwnObjectField(typeof(GameCrowJoinItem), "BtnAddCoin");
             GameObject camera = new GameObject("Camera");
             camera.tag = "MainCamera";
             UICamera = camera.AddComponent<Camera>();
@@ -118,7 +156,7 @@ namespace Brirofen.Player
                     if (Need(words, 3) is string sendUsage) return sendUsage;
                     GameObject target = Find(words[1]);
                     if (target == null) return "no " + words[1];
-                    if (words.Length > 3) target.SendMessage(words[2], words[3], SendMessageOptions.RequireReceiver);
+                    if (words.Length > 3) target.SendMessage(words[2], Argument(target, words[2], words[3]), SendMessageOptions.RequireReceiver);
                     else target.SendMessage(words[2], SendMessageOptions.RequireReceiver);
                     return Run();
                 case "type":
@@ -126,6 +164,8 @@ namespace Brirofen.Player
                     GameObject field = Find(words[1]);
                     UIInput input = field == null ? null : field.GetComponent<UIInput>();
                     if (input == null) return "no input " + words[1];
+                    // typing on a label types into the input that shows it (an NGUI input's label)
+                    if (field.GetComponents<UILabel>().Length > 0) input.label = field.GetComponents<UILabel>()[0];
                     input.value = line.Trim().Split(' ', 3).Length > 2 ? line.Trim().Split(' ', 3)[2] : string.Empty;
                     return Run();
                 case "key":
@@ -134,8 +174,6 @@ namespace Brirofen.Player
                 case "wait":
                     EngineLoop.RunSeconds(words.Length > 1 ? float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) : 1f);
                     return string.Empty;
-                case "dump":
-                    { var sb = new StringBuilder(); void D(Transform t, string ind) { sb.Append(ind + t.gameObject.name + (t.gameObject.activeSelf ? "" : " (off)") + " [" + string.Join(",", Array.ConvertAll(t.gameObject.GetComponents<Component>(), c => c.GetType().Name)) + "]\n"); for (int i = 0; i < t.childCount; i++) D(t.GetChild(i), ind + "  "); } D(Find(words[1]).transform, ""); return sb.ToString(); }
                 case "show":
                     return Show();
                 case "quit":
@@ -144,6 +182,16 @@ namespace Brirofen.Player
                 default:
                     return "unknown command " + words[0];
             }
+        }
+
+        // The argument as text; for a method that takes a GameObject (a button's inspector delegate passing the button), the child of that name.
+        static object Argument(GameObject target, string method, string arg)
+        {
+            foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
+                foreach (System.Reflection.MethodInfo m in script.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+                    if (m.Name == method && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(GameObject))
+                        return target.transform.Find(arg)?.gameObject;
+            return arg;
         }
 
         static string Need(string[] words, int count) => words.Length < count ? "usage: " + words[0] + " <path> ..." : null;
@@ -180,7 +228,7 @@ namespace Brirofen.Player
             return path;
         }
 
-        // The screen: each active label's path and text, and each active texture's path and image, under the open windows and tips.
+        // The screen: each active label's path and text, and each active texture's and named sprite's path and image, under the open windows and tips.
         public static string Show()
         {
             StringBuilder sb = new StringBuilder();
@@ -193,6 +241,8 @@ namespace Brirofen.Player
                         if (label.enabled && !string.IsNullOrEmpty(label.text)) sb.Append(PathOf(o)).Append(": ").Append(label.text.Replace("\n", "\\n")).Append('\n');
                     foreach (UITexture texture in o.GetComponents<UITexture>())
                         if (texture.enabled && texture.mainTexture != null) sb.Append(PathOf(o)).Append(": [image ").Append(texture.mainTexture.name).Append(' ').Append(texture.mainTexture.width).Append('x').Append(texture.mainTexture.height).Append("]\n");
+                    foreach (UISprite sprite in o.GetComponents<UISprite>())
+                        if (sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(PathOf(o)).Append(": [sprite ").Append(sprite.spriteName).Append("]\n");
                 });
             }
             return sb.ToString();

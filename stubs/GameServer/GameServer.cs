@@ -1,5 +1,6 @@
 // Stand-in for Brirofen's game server (HTTP on 127.0.0.1): a POST with form field `ty` is answered
-// with <replies>/<ty>.json, or {"ty":"<ty>","cd":"-1"} when there is none; a GET answers the file of
+// with <replies>/<ty>.json, a POST without it (a file upload) with <replies>/<last path segment>.json,
+// or {"ty":"<ty>","cd":"-1"} when there is none; a GET answers the file of
 // that path under the replies folder, else a blank PNG for an image path, else 404. Each request is logged.
 using System;
 using System.Collections.Generic;
@@ -61,8 +62,9 @@ namespace Brirofen.GameServer
                 var sb = new StringBuilder("[GameServer] POST /" + path);
                 foreach (var kv in fields) if (kv.Key != "_path") sb.Append(' ').Append(kv.Key).Append('=').Append(kv.Value.Length > 80 ? kv.Value.Substring(0, 80) + "..." : kv.Value);
                 Log(sb.ToString());
-                string file = Path.Combine(repliesFolder, ty + ".json");
-                string reply = ty.Length > 0 && File.Exists(file) ? File.ReadAllText(file) : "{\"ty\":\"" + ty + "\",\"cd\":\"-1\"}";
+                string name = ty.Length > 0 ? ty : Path.GetFileName(path);
+                string file = Path.Combine(repliesFolder, name + ".json");
+                string reply = name.Length > 0 && File.Exists(file) ? File.ReadAllText(file) : "{\"ty\":\"" + ty + "\",\"cd\":\"-1\"}";
                 body = Encoding.UTF8.GetBytes(reply);
                 context.Response.ContentType = "application/json; charset=utf-8";
             }

@@ -11,7 +11,7 @@ namespace UnityEngine
 
         internal bool Allows(LogType type)
         {
-            return logEnabled || Environment.GetEnvironmentVariable("TMPLOG") != null;
+            return logEnabled;
         }
     }
 

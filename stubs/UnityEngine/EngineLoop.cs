@@ -16,8 +16,11 @@ namespace UnityEngine
         static readonly List<Invocation> invocations = new List<Invocation>();
         static readonly List<(Object obj, float due)> pendingDestroys = new List<(Object, float)>();
         internal static readonly Dictionary<string, Type[]> prefabScripts = new Dictionary<string, Type[]>();
-        internal static readonly Dictionary<string, string> placements = new Dictionary<string, string>();
+        internal static readonly Dictionary<string, List<string>> placements = new Dictionary<string, List<string>>();
         internal static readonly Dictionary<string, int> listLengths = new Dictionary<string, int>();
+        internal static readonly Dictionary<string, string> holders = new Dictionary<string, string>();
+        internal static readonly HashSet<(Type, string)> ownObjectFields = new HashSet<(Type, string)>();
+        internal static readonly HashSet<(Type, string)> emptyFields = new HashSet<(Type, string)>();
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> frameKeys = new HashSet<KeyCode>();
@@ -57,10 +60,32 @@ namespace UnityEngine
             prefabs.Remove(name);
         }
 
-        // Prefab data the placeholders lack: a placeholder child of this name belongs under its sibling of that name.
+        // Prefab data the placeholders lack: a placeholder child of this name belongs under its sibling of that name
+        // (one of several names, for windows that name the sibling differently).
         public static void RegisterPlacement(string child, string parentSibling)
         {
-            placements[child] = parentSibling;
+            if (!placements.TryGetValue(child, out List<string> siblings)) placements[child] = siblings = new List<string>();
+            siblings.Add(parentSibling);
+        }
+
+        // Prefab data the placeholders lack: a placeholder child of this name sits in an object of that name that no field
+        // names (e.g. a notice count label on its red dot, which the scripts show and hide through transform.parent).
+        public static void RegisterHolder(string child, string holder)
+        {
+            holders[child] = holder;
+        }
+
+        // Prefab data the placeholders lack: this field of this script is a component of the script's own object (e.g. an
+        // item's button sprite on the item itself), not a child.
+        public static void RegisterOwnObjectField(Type script, string field)
+        {
+            ownObjectFields.Add((script, field));
+        }
+
+        // Prefab data the placeholders lack: this field of this script is empty in the prefab (the code sets it at run time).
+        public static void RegisterEmptyField(Type script, string field)
+        {
+            emptyFields.Add((script, field));
         }
 
         // Prefab data the placeholders lack: a list or array field of this name holds that many placeholders.
@@ -242,6 +267,9 @@ namespace UnityEngine
             prefabScripts.Clear();
             placements.Clear();
             listLengths.Clear();
+            holders.Clear();
+            ownObjectFields.Clear();
+            emptyFields.Clear();
             pendingKeys.Clear();
             frameKeys.Clear();
             PlayerPrefs.Unload();

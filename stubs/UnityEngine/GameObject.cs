@@ -117,7 +117,13 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
+        // on a placeholder that holds none, the placeholder answers for the child that the prefab would have held
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            Component found = GetComponentInChildren(typeof(T), includeInactive);
+            if (found == null && isPlaceholder && (includeInactive || ActiveInTree)) found = GetComponent(typeof(T));
+            return (T)(object)found;
+        }
 
         internal Component GetComponentInChildren(Type type, bool includeInactive)
         {

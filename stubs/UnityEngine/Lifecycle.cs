@@ -414,7 +414,7 @@ namespace UnityEngine
     // Placeholder prefabs: serialized fields filled with children named after the fields.
     internal static class Placeholders
     {
-        internal const int MaxDepth = 3;
+        internal const int MaxDepth = 4;   // deep enough for a list under a tab of a window (e.g. PanelWorld1/hotAuthorParent/refreshPrefab/Panel/RefParent)
 
         internal static bool IsSerialized(FieldInfo f)
         {
@@ -436,12 +436,29 @@ namespace UnityEngine
                     if (v != null) f.SetValue(c, v);
                 }
             }
+            // a registered placement whose sibling's field came later: the child moves under it now
+            foreach (Transform child in go.transform.children.ToArray())
+            {
+                if (!EngineLoop.placements.TryGetValue(child.gameObject.name, out List<string> siblings)) continue;
+                Transform under = go.transform.children.Find(s => s != child && siblings.Contains(s.gameObject.name));
+                if (under == null) continue;
+                go.transform.children.Remove(child);
+                child.parentTransform = under;
+                under.children.Add(child);
+            }
         }
 
         static object Make(FieldInfo f, GameObject go)
         {
             Type ft = f.FieldType;
             if (ft == typeof(string)) return "";
+            if (EngineLoop.emptyFields.Contains((f.DeclaringType, f.Name))) return null;
+            if (EngineLoop.ownObjectFields.Contains((f.DeclaringType, f.Name)))
+            {
+                if (ft == typeof(GameObject)) return go;
+                if (ft == typeof(Transform)) return go.transform;
+                if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract) return go.GetComponent(ft) ?? go.AddComponent(ft);
+            }
             if (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
             {
                 // empty, unless the prefab data gives the list's length: then placeholders named field0, field1, ...
@@ -485,9 +502,18 @@ namespace UnityEngine
             child.isPlaceholder = true;
             child.placeholderDepth = parent.placeholderDepth + 1;
             Transform under = parent.transform;
-            if (EngineLoop.placements.TryGetValue(name, out string sibling))
+            if (EngineLoop.placements.TryGetValue(name, out List<string> siblings))
                 foreach (Transform s in parent.transform.children)
-                    if (s.gameObject.name == sibling) under = s;
+                    if (siblings.Contains(s.gameObject.name)) under = s;
+            if (EngineLoop.holders.TryGetValue(name, out string holderName))
+            {
+                GameObject holder = new GameObject(holderName, parent.isAsset, true);
+                holder.isPlaceholder = true;
+                holder.placeholderDepth = parent.placeholderDepth + 1;
+                holder.transform.parentTransform = under;
+                under.children.Add(holder.transform);
+                under = holder.transform;
+            }
             child.transform.parentTransform = under;
             under.children.Add(child.transform);
             if (EngineLoop.prefabScripts.TryGetValue(name, out Type[] scripts))

@@ -23,6 +23,9 @@ namespace UnityEngine
 
         public Transform GetChild(int index)
         {
+            // a placeholder answers for the children its prefab would have held
+            while (index >= children.Count && index >= 0 && gameObject.isPlaceholder && gameObject.placeholderDepth < Placeholders.MaxDepth)
+                Placeholders.Child(gameObject, "child" + children.Count);
             if (index < 0 || index >= children.Count) throw new UnityException("Transform child out of bounds");
             return children[index];
         }

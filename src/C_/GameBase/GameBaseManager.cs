@@ -89,6 +89,8 @@ public static class GameBaseManager
                             {
                                 temp = new GameCrowBaseInfoClass();
                             }
+                            temp.id = id;
+                            if (Factory.OwnValue(nHashtable, "title")) temp.title = Factory.GetInfo(nHashtable, "title");
                             // ----------------------------------------
                             if (Factory.OwnValue(nHashtable, "aniA"))
                             {

@@ -1,4 +1,4 @@
-// Stand-in for ReYun Tracking (analytics service): logs each call and keeps it in Calls.
+// Stand-in for ReYun Tracking (analytics service): logs each call (as the device would, whatever the game's log switch) and keeps it in Calls.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -45,6 +45,6 @@ public class ReYunTrack
         {
             Calls.Add(call);
         }
-        Debug.Log("[ReYun] " + call);
+        EngineLoop.LogSink?.Invoke("[ReYun] " + call);
     }
 }

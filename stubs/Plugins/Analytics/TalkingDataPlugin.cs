@@ -1,4 +1,4 @@
-// Stand-in for TalkingData (analytics service): logs each call and keeps it in Calls.
+// Stand-in for TalkingData (analytics service): logs each call (as the device would, whatever the game's log switch) and keeps it in Calls.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -23,6 +23,6 @@ public static class TalkingDataPlugin
         {
             Calls.Add(call);
         }
-        Debug.Log("[TalkingData] " + call);
+        EngineLoop.LogSink?.Invoke("[TalkingData] " + call);
     }
 }

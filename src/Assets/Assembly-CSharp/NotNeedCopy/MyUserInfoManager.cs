@@ -44,9 +44,9 @@ public class MyUserInfoManager : AuthorUserInfo
     /// </summary>
     public int noticeSysNumber = 0;
     /// <summary>
-    /// 通知状态
+    /// 通知状态 (0 1 3 提醒列表, 3 有新评论; 2 卡片提醒列表): 没有别的状态时是 0
     /// </summary>
-    public string noticeState = string.Empty;
+    public string noticeState = "0";
     /// <summary>
     /// 私信数量
     /// </summary>
@@ -144,7 +144,7 @@ public class MyUserInfoManager : AuthorUserInfo
         realPhone = string.Empty;
         noticeNumber = 0;
         noticeSysNumber = 0;
-        noticeState = string.Empty;
+        noticeState = "0";
         letterNumber = 0;
         replyNumber = 0;
         noticeList.Clear();

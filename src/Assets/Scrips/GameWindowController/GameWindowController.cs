@@ -1,13 +1,15 @@
 using UnityEngine;
 
 // The game window (GameWindowNew, WindowManagerState.WMS_Game): shows how far the game's crowdfunding build has got
-// (server ty 53, "money/totle") and lets the player support it through the reward tip.
+// (server ty 53, "money/totle") and lets the player support it through the reward tip; the crowdfunding button opens
+// the dress-up game of the first crowdfunding that the game config (GameBaseManager) unlocks.
 public class GameWindowController : MonoBehaviour {
 
 	public GameObject mainMenuPrefab;
 	public UILabel progressLabel;
 	public UISlider progress;
 	public GameObject supportButton;
+	public GameObject crowButton;
 	public TweenScale frontTween;
 
 	private GameObject mainMenu;
@@ -15,6 +17,7 @@ public class GameWindowController : MonoBehaviour {
 	void Start () {
 		GetMainMenu();
 		UIEventListener.Get(supportButton).onClick = OnClickSupport;
+		UIEventListener.Get(crowButton).onClick = OnClickCrow;
 		GuideManager.CheckGuid();
 		Refresh();
 	}
@@ -49,6 +52,17 @@ public class GameWindowController : MonoBehaviour {
 			return;
 		}
 		WindowManager.sInstance.ShowTip(TipManagerState.WMS_Reward);
+	}
+
+	private void OnClickCrow(GameObject go)
+	{
+		foreach (GameCrowBaseInfoClass crow in GameBaseManager.GameCrowBaseInfoList.Values)
+		{
+			GameBaseManager.nowShowCrow = crow;
+			WindowManager.sInstance.ChangeState(WindowManagerState.WMS_GameOCrow, true);
+			return;
+		}
+		WindowManager.sInstance.ShowTip(TipManagerState.WMS_Center, new System.Collections.Generic.List<string>() { "敬请期待" });
 	}
 
 	public void GetGameInfoSuccess(string info)

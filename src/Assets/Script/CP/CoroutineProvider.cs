@@ -424,7 +424,7 @@ public class CoroutineProvider : MonoBehaviour
     public IEnumerator uploadImage(string path, string type)
     {
         WWWForm form = CreateUploadForm(path, Path.GetFileName(path), ".jpg");
-        WWW www = new WWW("http://files.example:10086/BrirofenBBSServer/upload", form);
+        WWW www = new WWW(AllTempData.sInstance.workUrl + "BrirofenBBSServer/upload", form);
         yield return www;
         bool uploaded = false;
         if (www.error != null)
@@ -526,8 +526,8 @@ public class CoroutineProvider : MonoBehaviour
 
     public IEnumerator SetHeadImageConfig()
     {
-        string uploadUrl = "http://files.example:10086/BrirofenBBSServer/upload";
-        string uploadSrcUrl = "http://files.example:10086/BrirofenBBSServer/uploadSrcFile";
+        string uploadUrl = AllTempData.sInstance.workUrl + "BrirofenBBSServer/upload";
+        string uploadSrcUrl = AllTempData.sInstance.workUrl + "BrirofenBBSServer/uploadSrcFile";
 
         List<FileInfo> headInfoList = ToolScript.GetFileList("D://Config/headInfo/head/");
         List<FileInfo> keyAnimationList = ToolScript.GetFileList("D://Config/headInfo/keyAnimation/");
@@ -714,7 +714,7 @@ public class CoroutineProvider : MonoBehaviour
     IEnumerator uploadFile(string path, string exc)
     {
         WWWForm form = CreateUploadForm(path, "1" + exc, exc);
-        WWW www = new WWW("http://files.example:10086/BrirofenBBSServer/uploadSrcFile", form);
+        WWW www = new WWW(AllTempData.sInstance.workUrl + "BrirofenBBSServer/uploadSrcFile", form);
         yield return www;
         if (www.error != null)
         {

@@ -702,7 +702,7 @@ public static class Factory
 
     /// <summary>
     /// 作者主页详情 (ty 8)
-    /// 服务器字段: 同 CreateNormalUserInfo, 另有 wNum 作品数, blog 额外blog, works 作品列表 (卡牌简要信息, 默认类型为连载)
+    /// 服务器字段: 同 CreateNormalUserInfo (sign 也是主页简介), 另有 wNum 作品数, blog 额外blog, works 作品列表 (卡牌简要信息, 默认类型为连载)
     /// isAuthor: 没有 uTy 时按 KOL 处理
     /// </summary>
     public static AuthorUserInfo CreateAuthorInfo(AuthorUserInfo temp, Hashtable ht, string id, string name, string headUrl,
@@ -722,6 +722,7 @@ public static class Factory
             return temp;
         }
         SetInt(ref temp.WorkNumber, ht, "wNum");
+        SetString(ref temp.sampleIntroduct, ht, "sign");
         SetString(ref temp.otherBlogInfo, ht, "blog");
         List<Hashtable> works = GetTableList(ht, "works");
         for (int i = 0, count = works.Count; i < count; i++)
@@ -1424,7 +1425,7 @@ public static class Factory
         temp.maxAddPayValue = GetFloat(ht, "maxV", temp.maxAddPayValue);
         SetString(ref temp.buyState, ht, "sta");
         temp.endTime = GetTime(ht, "endTm", temp.endTime);
-        temp.subTime = temp.endTime > DateTime.Now ? temp.endTime - DateTime.Now : TimeSpan.Zero;
+        temp.subTime = TimeSpan.Zero; // 服务器与本机的时间差 (ToolScript.GetNowSubTimeFormatSubAndMilliseconds): 服务器未给出时间，视为无差
         SetInt(ref temp.iHadPayTimes, ht, "myT");
         if (OwnValue(ht, "items"))
         {

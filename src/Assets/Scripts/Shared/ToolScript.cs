@@ -969,7 +969,7 @@ public static class ToolScript
     }
 
     /// <summary>
-    /// 下载分享图片到本地，callback返回本地路径
+    /// 下载分享图片到本地，callback返回本地路径（失败返回"-1"）
     /// </summary>
     public static IEnumerator DownLoadShareImage(string url, string fileName, WindowManager.CallBackIn callback)
     {
@@ -981,6 +981,10 @@ public static class ToolScript
             if (!string.IsNullOrEmpty(www.error) || www.bytes == null)
             {
                 Debug.Log("分享图片下载失败：" + url);
+                if (callback != null)
+                {
+                    callback("-1");
+                }
                 yield break;
             }
             SaveBytes(path, www.bytes);
@@ -1372,7 +1376,7 @@ public static class ToolScript
     {
         if (obj != null)
         {
-            UnityEngine.Object.Destroy(obj);
+            NGUITools.Destroy(obj);
         }
     }
 

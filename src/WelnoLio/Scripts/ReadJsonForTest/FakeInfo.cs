@@ -482,7 +482,7 @@ public class FakeInfo {
 
 	//获取一个真的图片地址
 	public string GetRandomImageUrl(){
-		return "http://images.example/Cartoon/20160201/"+UnityEngine.Random.Range(0,355).ToString("000")+".jpg";
+		return AllTempData.sInstance.downloadImageUrl + "Cartoon/20160201/"+UnityEngine.Random.Range(0,355).ToString("000")+".jpg";
 	}
 
 	//获取一个随机的时间
