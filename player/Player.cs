@@ -135,6 +135,10 @@ namespace Brirofen.Player
             EngineLoop.RegisterHolder("npcTipR", "npcRight");
             EngineLoop.RegisterPlacement("npcR", "npcRight");
             EngineLoop.RegisterOwnObjectField(typeof(GameCrowJoinItem), "BtnAddCoin");
+            EngineLoop.RegisterListLength("itemList", 3);
+            EngineLoop.RegisterHolder("moneyPrizeLabel", "money");
+            EngineLoop.RegisterHolder("ticketPrizeLabel", "ticket");
+            EngineLoop.RegisterHolder("prizeParent", "prizeList");
             GameObject camera = new GameObject("Camera");
             camera.tag = "MainCamera";
             UICamera = camera.AddComponent<Camera>();

@@ -202,5 +202,100 @@ namespace Brirofen.Tests
                 Assert.Equal(2, run.Sent("121").Count);
             }
         }
+
+        // A returning user (uid 12) whose saved box record (box 3) has its three tasks done: share 2 posts, like 3, read 1 chapter.
+        static void BoxUser(ClientRun run)
+        {
+            var tasks = new[] { ("2", new[] { "c1", "c2" }), ("4", new[] { "c1", "c2", "c3" }), ("6", new[] { "s1" }) };
+            string box = JsonSerializer.Serialize(new Dictionary<string, object> { { "12", new Dictionary<string, object> {
+                { "id", "3" }, { "state", "False" }, { "endTime", "2030-01-01 12:00:00" }, { "arrUsed", tasks.Select(t => t.Item1).ToArray() },
+                { "arrActiveCount", tasks.Select(t => new Dictionary<string, object> { { "key", t.Item1 }, { "value", t.Item2 } }).ToArray() } } } });
+            string saved = JsonSerializer.Serialize(new Dictionary<string, object>
+            {
+                { "login", new Dictionary<string, string> { { "uid", "12" }, { "name", "林小鱼" }, { "head", "head/u12.jpg" }, { "sex", "f" }, { "lt", "2" } } },
+                { "token", "token-12" }, { "box", box },
+            });
+            Directory.CreateDirectory(Path.Combine(run.Folder, "persistent"));
+            File.WriteAllText(Path.Combine(run.Folder, "persistent", "PlayerPrefs.json"),
+                JsonSerializer.Serialize(new Dictionary<string, object> { { "AllTempData", new Dictionary<string, string> { { "kind", "s" }, { "value", saved } } } }));
+        }
+
+        static readonly string[] ToBox = { "wait 3", "send RecommendWindow OnClickOpenBox", "wait 1", "show", "send BoxTipWindow OnClickOpenButton", "wait 2", "show" };
+
+        [Fact]
+        public void BoxWithItsTasksDoneOpensAndShowsThePrizes()
+        {
+            using (var run = new ClientRun())
+            {
+                BoxUser(run);
+                run.Play(ToBox);
+                string tip = run.After("show");
+                Assert.Contains("BoxTipWindow/itemList0/Label: 分享2个不同的帖子", tip);
+                Assert.Contains("BoxTipWindow/itemList2/Label: 看1话漫画", tip);
+                Assert.Equal("3", run.Sent("106").Single()["box"]);
+                string prize = run.After("show", 2);
+                Assert.Contains("OpenBoxAnimation/money/info: ×50", prize);
+                Assert.Contains("OpenBoxAnimation/ticket/info: ×3", prize);
+                Assert.Contains("OpenBoxAnimation/prizeList/prizeParent/2/title: 深海抱枕", prize);
+                Assert.Contains("RecommendWindow/overTimeLabel: ", prize);
+                Assert.DoesNotContain("BoxTipWindow", prize);
+            }
+        }
+
+        [Fact]
+        public void BoxAlreadyOpenedThisPeriodSaysSoAndShowsNoPrize()
+        {
+            using (var run = new ClientRun())
+            {
+                BoxUser(run);
+                run.Reply("106", "{\"ty\": \"106\", \"cd\": \"2\", \"data\": {\"tm\": \"2030-01-01 12:00:00\"}}");
+                run.Play(ToBox);
+                Assert.Contains("RecommendWindow/tipLabel: 本次已经抽过了哦,下个时段再来吧", run.After("show", 2));
+                Assert.DoesNotContain("OpenBoxAnimation", run.After("show", 2));
+            }
+        }
+
+        // A Weibo user opens a crowdfunding card (701) whose draw is on (sta 1) and asks for the lottery tip.
+        static readonly string[] ToPrize = { "wait 3", "send RecommendWindow/mainMenuPrefab(Clone) OnClickMe", "send UserInfoWindow OnClickStore",
+            "click VistorLoginWindow/BtnWBLogin", "send LoginWindow WeiboLogin", "wait 3", "click myUIWrapContent/0", "wait 2",
+            "send CrowdfundingInfoWindow OnClickShowGetPrize", "wait 1", "show" };
+
+        static void DrawingCrowdfunding(ClientRun run)
+        {
+            run.Reply("29", "{\"ty\":\"29\",\"cd\":\"0\",\"data\":[{\"id\":\"1701\",\"sid\":\"701\",\"ty\":\"3\",\"uTy\":\"0\",\"kd\":\"0\",\"title\":\"深海灯塔画集\",\"tx\":\"\"," +
+                "\"time\":\"2016-05-01 12:00:00\",\"img\":[\"card/1701.png\"],\"rNum\":\"1\",\"lNum\":\"0\",\"cNum\":\"0\",\"sNum\":\"0\",\"auId\":\"203\"," +
+                "\"imgUrl\":\"head/author203.jpg\",\"imgVer\":\"0\",\"nNa\":\"九命猫\",\"lv\":\"2\"}]}");
+            run.Reply("35", File.ReadAllText(Path.Combine(run.Folder, "replies", "35.json")).Replace("\"sta\": \"0\"", "\"sta\": \"1\""));
+        }
+
+        [Fact]
+        public void CrowdfundingLotteryTipDrawsUntilTheChancesAreUsed()
+        {
+            using (var run = new ClientRun())
+            {
+                DrawingCrowdfunding(run);
+                run.Play(ToPrize.Concat(new[] { "send itemParent/0 OnClickJoin", "wait 1", "show", "send itemParent/1 OnClickJoin", "wait 1", "show" }).ToArray());
+                Assert.Contains("PrizeTipWindow/title: 您有2抽奖机会", run.After("show"));
+                Assert.Equal("701", run.Sent("37").Single()["zId"]);
+                Assert.Contains("PrizeTipWindow/info: 哈哈！中奖啦！运气真不错呐！留意获奖通知吧！点击刮奖区域继续刮奖~", run.After("show", 2));
+                Assert.Contains("PrizeTipWindow/title: 您有1抽奖机会", run.After("show", 2));
+                Assert.Contains("PrizeTipWindow/info: 抽奖次数用完了！下次再来试试手气吧！", run.After("show", 3));
+                Assert.All(run.Sent("38"), s => Assert.Equal("701", s["zId"]));
+                Assert.Equal(2, run.Sent("38").Count);
+            }
+        }
+
+        [Fact]
+        public void CrowdfundingLotteryTipWithoutAChanceSaysSo()
+        {
+            using (var run = new ClientRun())
+            {
+                DrawingCrowdfunding(run);
+                run.Reply("37", "{\"ty\": \"37\", \"cd\": \"-1\"}");
+                run.Play(ToPrize);
+                Assert.Contains("PrizeTipWindow/info: 机会不是每次都有，下次一定要留心！", run.After("show"));
+                Assert.DoesNotContain("PrizeTipWindow/title", run.After("show"));
+            }
+        }
     }
 }

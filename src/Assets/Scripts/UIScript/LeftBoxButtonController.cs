@@ -199,7 +199,7 @@ public class LeftBoxButtonController : MonoBehaviour
         {
             case "0":
                 SetUI();
-                WindowManager.sInstance.ShowTip(TipManagerState.WMS_OpenBoxAnimationTip, null);
+                WindowManager.sInstance.ShowTip(TipManagerState.WMS_OpenBoxAnimationTip);
                 break;
             case "1":
                 SetUI();
