@@ -57,7 +57,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; } = EngineLoop.FrameTime;
         public static int frameCount { get; internal set; }
-        public static float realtimeSinceStartup { get { return time; } }
 
         internal static void ResetTime()
         {
@@ -112,10 +111,6 @@ namespace UnityEngine
         public static int touchCount { get { return 0; } }
 
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
-
-        public static bool GetKeyDown(KeyCode key) { return EngineLoop.frameKeys.Contains(key); }
-
-        public static bool GetKey(KeyCode key) { return EngineLoop.frameKeys.Contains(key); }
 
         public static bool GetKeyUp(KeyCode key) { return EngineLoop.frameKeys.Contains(key); }
     }

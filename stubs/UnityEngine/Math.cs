@@ -1,4 +1,4 @@
-// Stand-in for Unity's math types (UnityEngine.dll): Vector2/3/4, Quaternion, Color, Color32, Rect, Mathf, Random.
+// Stand-in for Unity's math types (UnityEngine.dll): Vector2/3/4, Quaternion, Color, Color32, Mathf, Random.
 using System;
 
 namespace UnityEngine
@@ -172,13 +172,6 @@ namespace UnityEngine
                 (byte)Mathf.Round(Mathf.Clamp01(c.b) * 255f), (byte)Mathf.Round(Mathf.Clamp01(c.a) * 255f));
         }
         public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
-    }
-
-    public struct Rect
-    {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-        public override string ToString() { return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
     }
 
     // An axis-aligned box (NGUI measures widgets with it).

@@ -93,7 +93,7 @@ namespace UnityEngine
     public class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
-    public class ContextMenu : Attribute { public ContextMenu(string itemName) { } public ContextMenu(string itemName, bool isValidateFunction) { } }
+    public class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }

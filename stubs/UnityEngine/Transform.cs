@@ -122,11 +122,6 @@ namespace UnityEngine
 
         public Transform FindChild(string name) { return Find(name); }
 
-        public void DetachChildren()
-        {
-            foreach (Transform c in children.ToArray()) c.SetParent(null, true);
-        }
-
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         internal override void DestroyNow()

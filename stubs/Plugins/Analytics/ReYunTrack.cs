@@ -1,5 +1,4 @@
-// Stand-in for ReYun Tracking (analytics service): logs each call (as the device would, whatever the game's log switch) and keeps it in Calls.
-using System.Collections.Generic;
+// Stand-in for ReYun Tracking (analytics service): logs each call (as the device would, whatever the game's log switch).
 using UnityEngine;
 
 public class ReYunTrack
@@ -15,9 +14,6 @@ public class ReYunTrack
             return instance;
         }
     }
-
-    /// <summary>Every call made, in order, as "Method(arg, ...)".</summary>
-    public static List<string> Calls = new List<string>();
 
     public void Track_Init(string appKey, string channelId)
     {
@@ -41,10 +37,6 @@ public class ReYunTrack
 
     static void Record(string call)
     {
-        lock (Calls)
-        {
-            Calls.Add(call);
-        }
         EngineLoop.LogSink?.Invoke("[ReYun] " + call);
     }
 }

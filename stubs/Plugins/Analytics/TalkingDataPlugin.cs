@@ -1,12 +1,8 @@
-// Stand-in for TalkingData (analytics service): logs each call (as the device would, whatever the game's log switch) and keeps it in Calls.
-using System.Collections.Generic;
+// Stand-in for TalkingData (analytics service): logs each call (as the device would, whatever the game's log switch).
 using UnityEngine;
 
 public static class TalkingDataPlugin
 {
-    /// <summary>Every call made, in order, as "Method(arg, ...)".</summary>
-    public static List<string> Calls = new List<string>();
-
     public static void SessionStarted(string appKey, string channelId)
     {
         Record("SessionStarted(" + appKey + ", " + channelId + ")");
@@ -19,10 +15,6 @@ public static class TalkingDataPlugin
 
     static void Record(string call)
     {
-        lock (Calls)
-        {
-            Calls.Add(call);
-        }
         EngineLoop.LogSink?.Invoke("[TalkingData] " + call);
     }
 }

@@ -86,11 +86,6 @@ public class EventDelegate
 	public EventDelegate(Callback call) { mCachedCallback = call; }
 	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
 
-	public bool isValid
-	{
-		get { return mCachedCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); }
-	}
-
 	/// <summary>Calls the callback, or the named method of the target (any access level, default arguments).</summary>
 	public bool Execute()
 	{

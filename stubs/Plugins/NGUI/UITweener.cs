@@ -51,12 +51,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = value < 0f ? 0f : (value > 1f ? 1f : value); }
-	}
-
 	protected virtual void Start()
 	{
 		Update();

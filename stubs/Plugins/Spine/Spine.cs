@@ -31,7 +31,6 @@ namespace Spine
         }
 
         public string Name { get { return name; } }
-        public float Duration { get { return duration; } }
     }
 
     public class SkeletonData
