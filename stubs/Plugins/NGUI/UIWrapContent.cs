@@ -96,68 +96,36 @@ public class UIWrapContent : MonoBehaviour
 		bool allWithinRange = true;
 		float ext2 = extents * 2f;
 
-		if (mHorizontal)
+		// along the scroll axis: x when horizontal, y when vertical
+		System.Func<Vector3, float> axis = v => mHorizontal ? v.x : v.y;
+		float min = axis(corners[0]) - itemSize;
+		float max = axis(corners[2]) + itemSize;
+		for (int i = 0; i < mChildren.Count; ++i)
 		{
-			float min = corners[0].x - itemSize;
-			float max = corners[2].x + itemSize;
-			for (int i = 0; i < mChildren.Count; ++i)
+			Transform t = mChildren[i];
+			if (t == null) continue;
+			float distance = axis(t.localPosition) - axis(center);
+			if (distance < -extents || distance > extents)
 			{
-				Transform t = mChildren[i];
-				if (t == null) continue;
-				float distance = t.localPosition.x - center.x;
-				if (distance < -extents || distance > extents)
+				Vector3 pos = t.localPosition;
+				float shift = distance < -extents ? ext2 : -ext2;
+				if (mHorizontal) pos.x += shift; else pos.y += shift;
+				distance = axis(pos) - axis(center);
+				int realIndex = Mathf.RoundToInt(axis(pos) / itemSize);
+				if (minIndex == maxIndex || (minIndex <= realIndex && realIndex <= maxIndex))
 				{
-					Vector3 pos = t.localPosition;
-					pos.x += distance < -extents ? ext2 : -ext2;
-					distance = pos.x - center.x;
-					int realIndex = Mathf.RoundToInt(pos.x / itemSize);
-					if (minIndex == maxIndex || (minIndex <= realIndex && realIndex <= maxIndex))
-					{
-						t.localPosition = pos;
-						UpdateItem(t, i);
-					}
-					else allWithinRange = false;
+					t.localPosition = pos;
+					UpdateItem(t, i);
 				}
-				else if (mFirstTime) UpdateItem(t, i);
-
-				if (cullContent)
-				{
-					distance += mPanel.clipOffset.x - mTrans.localPosition.x;
-					bool show = distance > min && distance < max;
-					if (t.gameObject.activeSelf != show) t.gameObject.SetActive(show);
-				}
+				else allWithinRange = false;
 			}
-		}
-		else
-		{
-			float min = corners[0].y - itemSize;
-			float max = corners[2].y + itemSize;
-			for (int i = 0; i < mChildren.Count; ++i)
-			{
-				Transform t = mChildren[i];
-				if (t == null) continue;
-				float distance = t.localPosition.y - center.y;
-				if (distance < -extents || distance > extents)
-				{
-					Vector3 pos = t.localPosition;
-					pos.y += distance < -extents ? ext2 : -ext2;
-					distance = pos.y - center.y;
-					int realIndex = Mathf.RoundToInt(pos.y / itemSize);
-					if (minIndex == maxIndex || (minIndex <= realIndex && realIndex <= maxIndex))
-					{
-						t.localPosition = pos;
-						UpdateItem(t, i);
-					}
-					else allWithinRange = false;
-				}
-				else if (mFirstTime) UpdateItem(t, i);
+			else if (mFirstTime) UpdateItem(t, i);
 
-				if (cullContent)
-				{
-					distance += mPanel.clipOffset.y - mTrans.localPosition.y;
-					bool show = distance > min && distance < max;
-					if (t.gameObject.activeSelf != show) t.gameObject.SetActive(show);
-				}
+			if (cullContent)
+			{
+				distance += axis(new Vector3(mPanel.clipOffset.x, mPanel.clipOffset.y, 0f)) - axis(mTrans.localPosition);
+				bool show = distance > min && distance < max;
+				if (t.gameObject.activeSelf != show) t.gameObject.SetActive(show);
 			}
 		}
 		mScroll.restrictWithinPanel = !allWithinRange;
