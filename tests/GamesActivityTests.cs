@@ -37,7 +37,7 @@ namespace Brirofen.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(Path.Combine(AppContext.BaseDirectory, "replies", file), target, true);
             }
-            run.Reply("83", "{\"ty\": \"83\", \"cd\": \"0\", \"data\": [{\"id\": \"5\", \"sta\": \"1\", \"ul\": \"config/gameBase.txt\", \"m5\": \"\"}]}");
+            run.Reply("83", "{\"ty\": \"83\", \"cd\": \"0\", \"data\": [{\"id\": \"5\", \"sta\": \"1\", \"ul\": \"http://127.0.0.1:" + run.Server.Port + "/config/gameBase.txt\", \"m5\": \"\"}]}");
         }
 
         [Fact]
@@ -149,9 +149,12 @@ namespace Brirofen.Tests
                 run.Play("wait 14");
                 run.Reply("1", File.ReadAllText(Path.Combine(run.Folder, "replies", "1.json")).Replace("\"gold\": \"100\"", "\"gold\": \"5\""));
                 run.Play(ToGame.Concat(new[] { "click GameWindowNew/crowButton", "wait 3", "send GameOCrowWindow OnCLickGoToDetails", "wait 1",
-                    "click GameCrowDetailWindow/mGrid/BtnAddCoin(Clone)", "send GameCrowDetailWindow OnClickConfirmJoin", "wait 1", "show" }).ToArray());
+                    "click GameCrowDetailWindow/mGrid/BtnAddCoin(Clone)", "send GameCrowDetailWindow OnClickConfirmJoin", "wait 1", "show",
+                    "send GameCrowDetailWindow OnClickStore", "click VistorLoginWindow/BtnWBLogin", "wait 1", "show" }).ToArray());
                 Assert.Empty(run.Sent("127"));
                 Assert.Contains("GameCrowDetailWindow/MyAddCoinNum: 我已投入0咸钱参与众筹", run.After("show"));
+                // a visitor short of coins who goes to the store is asked to sign in
+                Assert.Contains("LoginWindow/Fishlogin: [image Texture/ImageFile/kphm_zy_1", run.After("show", 2));
             }
         }
 

@@ -126,7 +126,7 @@ namespace Brirofen.Tests
         }
 
         [Fact]
-        public void QueuedImageUploadsGoToTheServerSettingAndAFailedOneIsQueuedAgain()
+        public void ImageUploadsGoToTheServerSettingAndARefusedOneIsTriedAgain()
         {
             using (var run = new ClientRun())
             {
@@ -134,15 +134,13 @@ namespace Brirofen.Tests
                 {
                     string image = Path.Combine(run.Folder, "post.jpg");
                     File.WriteAllBytes(image, new byte[100]);
-                    ToolScript.waitUploadImagePathArray.Add(image);
-                    ToolScript.TryUploadImage();
+                    ToolScript.UpLoadImage(image, "0", null);
                     EngineLoop.RunSeconds(0.5f);
                     Assert.Equal("<100 bytes>", run.Server.Requests.Single(r => r["_path"] == "BrirofenBBSServer/upload")["File"]);
                     Assert.Contains("post/upload1.jpg", ToolScript.uploadImageUrlArray);
 
                     run.Reply("upload", "{\"cd\":\"-1\"}");
-                    ToolScript.waitUploadStoryImagePathArray.Add(image);
-                    ToolScript.TryUploadImage();
+                    ToolScript.UpLoadImage(image, "1", null);
                     EngineLoop.RunSeconds(0.5f);
                     Assert.Contains(image, ToolScript.waitUploadStoryImagePathArray);
                     EngineLoop.RunSeconds(1.5f);

@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
 using Xunit;
 
 namespace Brirofen.Tests
@@ -61,17 +64,44 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 1: a newer version (cd 1) shows the new-version tip after the story, then the login window.
+        // Job 1: a newer version (cd 1) shows the new-version tip with the server's text after the story; its OK opens the
+        // server's link, then the login window.
         [Fact]
         public void NewVersionShowsTheTipThenTheLoginWindow()
         {
             using (var run = new ClientRun())
             {
-                run.Reply("0", "{\"ty\":\"0\",\"cd\":\"1\",\"id\":\"1\",\"data\":{\"tx\":\"新版本\",\"url\":\"http://example/app.apk\"}}");
-                run.Play("wait 5", "click NewVersionWindow/okButton", "show");
-                Assert.DoesNotContain("nothing answers", run.Output);
-                Assert.Contains("LoginWindow/Fishlogin: [image Texture/ImageFile/kphm_zy_1", run.After("show"));
+                run.Reply("0", "{\"ty\":\"0\",\"cd\":\"1\",\"id\":\"1\",\"data\":{\"tx\":\"发现新版本\",\"url\":\"http://example/app.apk\"}}");
+                run.Play("wait 5", "show", "click NewVersionWindow/okButton", "show");
+                Assert.Contains("NewVersionWindow/infoLabel: 发现新版本", run.After("show"));
+                Assert.Contains("[Application] OpenURL http://example/app.apk", run.Output);
+                Assert.Contains("LoginWindow/Fishlogin: [image Texture/ImageFile/kphm_zy_1", run.After("show", 2));
+                Assert.DoesNotContain("NewVersionWindow", run.After("show", 2));
                 Assert.Empty(run.Sent("1"));
+            }
+        }
+
+        // Job 1: a config the server names (ty 83) is fetched from its address and checked by its md5; once the images
+        // that it names are fetched, the start tells the story from it.
+        [Fact]
+        public void ConfigsAreFetchedFromTheAddressTheServerNames()
+        {
+            using (var run = new ClientRun())
+            {
+                string story = "{\"data\":[{\"id\":\"1\",\"burl\":\"begin/lamp_big.png\",\"lurl\":\"begin/lamp_little.png\",\"info\":\"灯塔亮了。\"}]}";
+                Directory.CreateDirectory(Path.Combine(run.Folder, "replies", "cfg"));
+                File.WriteAllText(Path.Combine(run.Folder, "replies", "cfg", "begin_v2.txt"), story);
+                string md5 = Convert.ToHexStringLower(MD5.HashData(File.ReadAllBytes(Path.Combine(run.Folder, "replies", "cfg", "begin_v2.txt"))));
+                run.Reply("83", "{\"ty\":\"83\",\"cd\":\"0\",\"data\":[{\"id\":\"3\",\"sta\":\"1\",\"ul\":\"http://127.0.0.1:" + run.Server.Port + "/cfg/begin_v2.txt\",\"m5\":\"" + md5 + "\"}]}");
+                run.Play("wait 14");
+                Assert.Contains(run.ServerLog, l => l.Contains("GET /cfg/begin_v2.txt 200"));
+                // the next check finds the config up to date (sta 0) and fetches the images that it names
+                run.Reply("83", "{\"ty\":\"83\",\"cd\":\"0\",\"data\":[{\"id\":\"3\",\"sta\":\"0\"}]}");
+                run.Play("wait 18");
+                Assert.Contains(run.ServerLog, l => l.Contains("GET /img/begin/lamp_big.png 200"));
+                run.Play("show");
+                Assert.Contains("FirstWindow/infoLabel: 灯塔亮了。", run.After("show"));
+                Assert.Contains("FirstWindow/bigTexture: [image lamp_big.png", run.After("show"));
             }
         }
 

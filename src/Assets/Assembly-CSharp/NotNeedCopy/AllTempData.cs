@@ -56,13 +56,13 @@ public class AllTempData
     /// </summary>
     public string shareUrl { get { return ServerUrl() + "share/"; } }
 
-    //===========================配置下载地址===================================
-    public string adConfigDownloadPath { get { return ServerUrl() + "config/adInfo.txt"; } }
-    public string quicklyConfigDownloadPath { get { return ServerUrl() + "config/replyInfo.txt"; } }
-    public string shareImageConfigDownloadPath { get { return ServerUrl() + "config/shareImage.txt"; } }
-    public string BeginLittelStoryConfigDownloadPath { get { return ServerUrl() + "config/begin.txt"; } }
-    public string HeadAndOutLineConfigDownloadPath { get { return ServerUrl() + "config/headBase.txt"; } }
-    public string GameBaseConfigDownloadPath { get { return ServerUrl() + "config/gameBase.txt"; } }
+    //===========================配置下载的临时文件===================================
+    public string adConfigDownloadPath { get { return LocalFolder("configDownload") + "adInfo.txt"; } }
+    public string quicklyConfigDownloadPath { get { return LocalFolder("configDownload") + "replyInfo.txt"; } }
+    public string shareImageConfigDownloadPath { get { return LocalFolder("configDownload") + "shareImage.txt"; } }
+    public string BeginLittelStoryConfigDownloadPath { get { return LocalFolder("configDownload") + "begin.txt"; } }
+    public string HeadAndOutLineConfigDownloadPath { get { return LocalFolder("configDownload") + "headBase.txt"; } }
+    public string GameBaseConfigDownloadPath { get { return LocalFolder("configDownload") + "gameBase.txt"; } }
 
     //===========================本地路径===================================
     /// <summary>

@@ -305,20 +305,19 @@ public static class ToolScript
 
     private static IEnumerator DownloadConfig(DownloadConfigInfoClass config)
     {
-        // downloadPath: 服务器上的配置地址; 先存为临时文件, md5一致再写入targetPath
-        WWW www = new WWW(config.downloadPath);
+        // url: 服务器给的配置地址; 先下载到downloadPath, md5一致再放到targetPath
+        WWW www = new WWW(config.url);
         yield return www;
         bool success = false;
-        string tempPath = config.targetPath + ".download";
         if (string.IsNullOrEmpty(www.error) && www.bytes != null)
         {
-            SaveBytes(tempPath, www.bytes);
-            if (string.IsNullOrEmpty(config.md5) || GetMd5Value(tempPath) == config.md5.ToLower())
+            SaveBytes(config.downloadPath, www.bytes);
+            if (string.IsNullOrEmpty(config.md5) || GetMd5Value(config.downloadPath) == config.md5.ToLower())
             {
-                SaveBytes(config.targetPath, www.bytes);
+                File.Copy(config.downloadPath, config.targetPath, true);
                 success = true;
             }
-            File.Delete(tempPath);
+            File.Delete(config.downloadPath);
         }
         if (!success)
         {
@@ -890,7 +889,7 @@ public static class ToolScript
     public static Dictionary<string, string> uploadStoryImageUrlArray = new Dictionary<string, string>();
 
     /// <summary>
-    /// 上传一张图片，type："0"帖子图片，"1"故事图片；完成后callback返回图片地址（失败为空）
+    /// 上传一张图片，type："0"帖子图片，"1"故事图片：放入对应的等待列表，由CoroutineProvider.uploadImage依次上传；路径无效时callback返回空
     /// </summary>
     public static void UpLoadImage(string path, string type, WindowManager.CallBackIn callback)
     {
@@ -902,36 +901,7 @@ public static class ToolScript
             }
             return;
         }
-        CoroutineProvider.sInstance.StartCoroutine(UpLoadImageIE(path, type, callback));
-    }
-
-    private static IEnumerator UpLoadImageIE(string path, string type, WindowManager.CallBackIn callback)
-    {
-        WWWForm form = new WWWForm();
-        form.AddBinaryData("File", File.ReadAllBytes(path), Path.GetFileName(path), ".jpg");
-        WWW www = new WWW(AllTempData.sInstance.imgUrl, form);
-        yield return www;
-        string url = string.Empty;
-        if (string.IsNullOrEmpty(www.error))
-        {
-            Hashtable data = MiniJSON.jsonDecode(www.text) as Hashtable;
-            if (data != null && Factory.GetInfo(data, "cd") == "0")
-            {
-                url = Factory.GetInfo(data, "data");
-            }
-        }
-        if (!string.IsNullOrEmpty(url))
-        {
-            if (type == "1")
-            {
-                uploadStoryImageUrlArray[Path.GetFileNameWithoutExtension(path)] = url;
-            }
-            else
-            {
-                uploadImageUrlArray.Add(url);
-            }
-        }
-        else if (type == "1")
+        if (type == "1")
         {
             waitUploadStoryImagePathArray.Add(path);
         }
@@ -939,10 +909,7 @@ public static class ToolScript
         {
             waitUploadImagePathArray.Add(path);
         }
-        if (callback != null)
-        {
-            callback(url);
-        }
+        TryUploadImage();
     }
 
     /// <summary>

@@ -99,7 +99,7 @@ public class LabelGoTo : MonoBehaviour
                             {
                                 if (AllTempData.sInstance.isVisitor)
                                 {
-                                    WindowManager.sInstance.ShowTip(TipManagerState.WMS_VistorLogin, null);
+                                    WindowManager.sInstance.ShowTip(TipManagerState.WMS_VistorLogin);
                                 }
                                 else
                                 {

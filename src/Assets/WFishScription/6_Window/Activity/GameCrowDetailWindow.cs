@@ -144,7 +144,7 @@ SliderNunLabel.text = Mathf.RoundToInt(((float)(int.Parse(mInfo.CrowNowNumber)) 
 	{
 		if(AllTempData.sInstance.isVisitor)
 		{
-			WindowManager.sInstance.ShowTip(TipManagerState.WMS_VistorLogin,null);
+			WindowManager.sInstance.ShowTip(TipManagerState.WMS_VistorLogin);
 		}
 		else
 		{

@@ -90,7 +90,7 @@ public class FirstWindowController : MonoBehaviour {
 		}
 		
 		yield return new WaitForEndOfFrame();
-		WindowManager.sInstance.ShowTip(TipManagerState.WMS_VersionTip,null);
+		WindowManager.sInstance.ShowTip(TipManagerState.WMS_VersionTip);
 		WindowManager.sInstance.ChangeState(WindowManagerState.WMS_Login, true);
 	}
 	
