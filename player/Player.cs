@@ -24,9 +24,6 @@ namespace Brirofen.Player
             { "CareWindow", new[] { typeof(CareWindowController) } },
             { "PanelWorld", new[] { typeof(PanelWorld) } },
             { "PanelWorld1", new[] { typeof(PanelWorldController1) } },
-            { "hotAuthorParent", new[] { typeof(PanelWorldHotAuthorController) } },
-            { "hotStoryParent", new[] { typeof(PanelWorldHotStoryController) } },
-            { "theScrollView", new[] { typeof(UIScrollView) } },
             { "PanelSetting", new[] { typeof(PanelSetting) } },
             { "SearchWindow", new[] { typeof(SearchWindowController) } },
             { "PanelBBSWindow", new[] { typeof(BBSWindow) } },
@@ -84,7 +81,6 @@ namespace Brirofen.Player
             { "ReportWindow", new[] { typeof(ReportWindowController) } },
             { "RewardTipWindow", new[] { typeof(RewardTipWindowController) } },
             { "ShareWindow", new[] { typeof(ShareWindowController) } },
-            { "CardDetaileds", new[] { typeof(UILabel), typeof(LabelGoTo) } },
             { "SingleTipWindow", new[] { typeof(SingleTipWindowController) } },
             { "TextTipWindow", new[] { typeof(TextTipWindowController) } },
             { "TicketBuyOrChangeWindow", new[] { typeof(ChangeMoneyWindowController) } },
@@ -101,6 +97,11 @@ namespace Brirofen.Player
             Directory.CreateDirectory(persistentDataPath);
             EngineLoop.Setup(baseDir, persistentDataPath, Path.Combine(baseDir, "StreamingAssets"), Path.Combine(baseDir, "Resources"));
             foreach (var prefab in Prefabs) EngineLoop.RegisterPrefab(prefab.Key, prefab.Value);
+            EngineLoop.RegisterFieldValue(typeof(MyUIScrollView), "movement", UIScrollView.Movement.Vertical);
+            EngineLoop.RegisterChildScripts("hotAuthorParent", typeof(PanelWorldHotAuthorController));
+            EngineLoop.RegisterChildScripts("hotStoryParent", typeof(PanelWorldHotStoryController));
+            EngineLoop.RegisterChildScripts("theScrollView", typeof(UIScrollView));
+            EngineLoop.RegisterChildScripts("CardDetaileds", typeof(UILabel), typeof(LabelGoTo));
             EngineLoop.RegisterPlacement("myUIWrapContent", "myUIScrollView");
             EngineLoop.RegisterListLength("littleArray", 3);
             EngineLoop.RegisterHolder("CardDetaileds", "TextParent");
@@ -120,14 +121,14 @@ namespace Brirofen.Player
             EngineLoop.RegisterPlacement("myUIWrapContent", "MainScroolView");
             EngineLoop.RegisterHolder("numberLabel", "noticePoint");
             EngineLoop.RegisterHolder("noticeNumber", "noticePoint");
-            EngineLoop.RegisterListLength("BtnChangeScroll", 4);
+            EngineLoop.RegisterListNames("BtnChangeScroll", "BtnDynamicImage", "BtnImage", "BtnPictureFrame", "BtnTitle");
             EngineLoop.RegisterListLength("infoObjList", 6);
             EngineLoop.RegisterListLength("imageList", 4);
             EngineLoop.RegisterHolder("headTexture", "head");
             EngineLoop.RegisterHolder("choosePanelSaleInfoLabel", "choosePanelSaleInfo");
             EngineLoop.RegisterHolder("OriginalPrice", "originalPriceParent");
             EngineLoop.RegisterListLength("rewardHeadList", 10);
-            EngineLoop.RegisterListLength("chooseTypeList", 5);
+            EngineLoop.RegisterListNames("chooseTypeList", "type0", "type1", "type2", "type3", "type4");
             EngineLoop.RegisterListLength("bloodList", 3);
             EngineLoop.RegisterHolder("nextLabel", "nextButton");
             EngineLoop.RegisterHolder("npcTipL", "npcLeft");
@@ -139,6 +140,13 @@ namespace Brirofen.Player
             EngineLoop.RegisterHolder("moneyPrizeLabel", "money");
             EngineLoop.RegisterHolder("ticketPrizeLabel", "ticket");
             EngineLoop.RegisterHolder("prizeParent", "prizeList");
+            foreach (string carousel in new[] { "ad", "office", "story" })
+            {
+                EngineLoop.RegisterHolder(carousel + "Center", carousel + "ScrollView");
+                EngineLoop.RegisterChildScripts(carousel + "ScrollView", typeof(UIScrollView));
+            }
+            EngineLoop.RegisterListLength("tagLabelList", 3);
+            for (int i = 0; i < 3; i++) EngineLoop.RegisterHolder("tagLabelList" + i, "tag" + i);
             GameObject camera = new GameObject("Camera");
             camera.tag = "MainCamera";
             UICamera = camera.AddComponent<Camera>();
@@ -172,6 +180,10 @@ namespace Brirofen.Player
                     if (field.GetComponents<UILabel>().Length > 0) input.label = field.GetComponents<UILabel>()[0];
                     input.value = line.Trim().Split(' ', 3).Length > 2 ? line.Trim().Split(' ', 3)[2] : string.Empty;
                     return Run();
+                case "drag":
+                    if (Need(words, 3) is string dragUsage) return dragUsage;
+                    GameObject dragged = Find(words[1]);
+                    return dragged == null ? "no " + words[1] : Drag(dragged, float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
                 case "key":
                     EngineLoop.PressKey(KeyCode.Escape);
                     return Run();
@@ -196,6 +208,24 @@ namespace Brirofen.Player
                     if (m.Name == method && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(GameObject))
                         return target.transform.Find(arg)?.gameObject;
             return arg;
+        }
+
+        // A finger pressed on the object, moved that far along its scroll view's axis (down or right for a positive
+        // distance) over a few frames, then lifted: the scroll view's drag events, as NGUI sends them.
+        static string Drag(GameObject target, float distance)
+        {
+            UIScrollView view = NGUITools.FindInParents<UIScrollView>(target);
+            if (view == null) return "no scroll view at " + PathOf(target);
+            const int steps = 5;
+            Vector2 step = view.canMoveVertically ? new Vector2(0f, -distance / steps) : new Vector2(distance / steps, 0f);
+            view.Press(true);
+            for (int i = 0; i < steps; i++)
+            {
+                view.Drag(step);
+                EngineLoop.RunFrame();
+            }
+            view.Press(false);
+            return Run();
         }
 
         static string Need(string[] words, int count) => words.Length < count ? "usage: " + words[0] + " <path> ..." : null;

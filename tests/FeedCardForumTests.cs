@@ -29,16 +29,22 @@ namespace Brirofen.Tests
             File.WriteAllText(path, File.ReadAllText(path).Replace(from, to));
         }
 
+        // The page after card 1003, which the server answers to the pull-up.
+        const string OlderCards = "{\"ty\":\"29\",\"cd\":\"0\",\"data\":[{\"id\":\"1005\",\"sid\":\"1005\",\"ty\":\"1\",\"uTy\":\"0\",\"kd\":\"0\",\"title\":\"雨夜车站\",\"tx\":\"末班车总在雨夜晚点。\","
+            + "\"time\":\"2016-04-30 22:00:00\",\"img\":[],\"rNum\":\"7\",\"lNum\":\"1\",\"cNum\":\"0\",\"sNum\":\"0\",\"auId\":\"204\",\"imgUrl\":\"head/author204.jpg\",\"imgVer\":\"0\",\"nNa\":\"等车的人\",\"lv\":\"1\"}]}";
+
         [Fact]
         public void RecommendFeedShowsHotBannersAndAdsAndRefreshesBothWays()
         {
             using (var run = new ClientRun())
             {
                 EditReply(run, "1", "\"ad\": \"0\"", "\"ad\": \"3\"");
+                var log = run.Server.Log;
+                run.Server.Log = line => { if (line.Contains("ty=29 id=1003")) run.Reply("29", OlderCards); log(line); };
                 run.Play("wait 3", "show",
                     "click RecommendWindow/myUIScrollView/myUIWrapContent/3",
                     "send RecommendWindow/refreshPrefab(Clone) OnClickRefresh", "wait 2", "show",
-                    "send RecommendWindow MoreOldsCallback", "wait 2",
+                    "drag RecommendWindow/myUIScrollView 300", "wait 2", "drag RecommendWindow/myUIScrollView -2000", "wait 2", "show",
                     "click RecommendWindow/adParent/0", "wait 2", "show");
                 string first = run.After("show");
                 Assert.Contains("RecommendWindow/hotAuthorLabel: 本周热门作者", first);
@@ -47,12 +53,14 @@ namespace Brirofen.Tests
                 Assert.Contains("[Application] OpenURL http://ad.example/card1", run.Output);
                 Assert.Equal("http://ad.example/card1", run.Sent("107")[0]["ul"]);
                 Assert.Contains("myUIWrapContent/2/mainTitle: [000000]猫咪的第九条命[-]", run.After("show", 2));
+                // the refresh button and a pull-down ask for the newest page; a pull-up for the page after the last card
                 var pages = run.Sent("29");
-                Assert.Equal(new[] { "", "", "1003" }, pages.Select(p => p["id"]).ToArray());
-                Assert.Equal("3", pages[2]["num"]);
+                Assert.Equal(new[] { "", "", "", "1003" }, pages.Select(p => p["id"]).ToArray());
+                Assert.Equal("3", pages[3]["num"]);
+                Assert.Contains("mainTitle: [000000]雨夜车站[-]", run.After("show", 3));
                 Assert.Equal("1", run.Sent("85")[0]["id"]);
                 Assert.Equal("1001", run.Sent("13")[0]["pId"]);
-                Assert.Contains("CardShowWindow/Title: 主题帖", run.After("show", 3));
+                Assert.Contains("CardShowWindow/Title: 主题帖", run.After("show", 4));
             }
         }
 
@@ -131,18 +139,29 @@ namespace Brirofen.Tests
             }
         }
 
+        // My own card (its author signed in): a reply to a floor through the activity shows on that floor; deleting the
+        // card goes back to the Recommend feed, which keeps its own cards (no forum list is asked for).
         [Fact]
-        public void CardDetailDeletesMyOwnCard()
+        public void CardDetailRepliesToAFloorAndDeletesMyOwnCard()
         {
             using (var run = new ClientRun())
             {
                 EditReply(run, "13", "\"auId\": \"201\", \"imgUrl\": \"head/author201.jpg\"", "\"auId\": \"wechat_user_1\", \"imgUrl\": \"head/author201.jpg\"");
-                run.Reply("55", "{\"ty\":\"55\",\"cd\":\"0\"}");
+                EditReply(run, "62", "\"nNa\": \"小海马\", \"text\": \"我也很喜欢。\"", "\"nNa\": \"海里的林小鱼\", \"text\": \"灯会一直亮着。\"");
                 Play(run, "click RecommendWindow/myUIScrollView/myUIWrapContent/0", "wait 2",
-                    "click myUIWrapContent/00000/PushTime", "show", "send DeleteWindow OnClickSureDelete", "wait 1", "show");
-                Assert.Contains("DeleteWindow/title: 确认删除当前帖子？", run.After("show"));
+                    "send myUIWrapContent/00001 btnReplyFloor", "wait 1", "send Scene RefreshFloor 0_2_0", "wait 2", "show",
+                    "click myUIWrapContent/00000/PushTime", "show", "send DeleteWindow OnClickSureDelete", "wait 2", "show");
+                Assert.Contains("currentActivity.OpenReply(\"wechat_user_1\", \"1001\", \"wechat_user_1\", \"5001\", \"301\"", run.Output);
+                Assert.Equal("5001", run.Sent("62")[0]["id"]);
+                Assert.Contains("myUIWrapContent/00001/Replys/parent/00001: [486f90ff]海里的林小鱼：[-][494949ff]灯会一直亮着。[-]", run.After("show"));
+                Assert.DoesNotContain("Exception", run.Output);
+                Assert.Contains("DeleteWindow/title: 确认删除当前帖子？", run.After("show", 2));
                 Assert.Equal("1001", run.Sent("55")[0]["id"]);
-                Assert.DoesNotContain("CardShowWindow", run.After("show", 2));
+                string back = run.After("show", 3);
+                Assert.DoesNotContain("CardShowWindow", back);
+                Assert.Contains("RecommendWindow/myUIScrollView/myUIWrapContent/0/mainTitle: [000000]深海里的灯[-]", back);
+                Assert.Empty(run.Sent("31"));
+                Assert.Empty(run.Sent("32"));
             }
         }
 

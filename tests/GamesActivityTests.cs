@@ -45,8 +45,8 @@ namespace Brirofen.Tests
         {
             using (var run = new ClientRun())
             {
-                run.Play(ToAskGame.Concat(new[] { "show", "send AskGameWindow OnClickChoose chooseTypeList3/0", "show", "wait 4",
-                    "send AskGameWindow OnClickChoose chooseTypeList3/1", "wait 4", "show" }).ToArray());
+                run.Play(ToAskGame.Concat(new[] { "show", "send AskGameWindow OnClickChoose type3/0", "show", "wait 4",
+                    "send AskGameWindow OnClickChoose type3/1", "wait 4", "show" }).ToArray());
                 Assert.Contains("AskGameWindow/nowQuestionNumber: 01", run.After("show"));
                 Assert.Contains("AskGameWindow/npcLeft/npcTipL: 答对了！", run.After("show", 2));
                 string end = run.After("show", 3);
@@ -55,6 +55,15 @@ namespace Brirofen.Tests
                 var result = run.Sent("80").Single();
                 Assert.Equal("1", result["sc"]);
                 Assert.Matches("^90[12]_90[12]$", result["data"]);
+            }
+            using (var run = new ClientRun())
+            {
+                // a choice among four: after a tap every answer shows whether it was the right one
+                run.Reply("79", "{\"ty\": \"79\", \"cd\": \"0\", \"data\": [{\"id\": \"903\", \"sta\": \"0\", \"ty\": \"0\", \"tx\": \"小鱼住在哪里？\", \"val\": [\"海里\", \"山上\", \"河里\", \"天上\"], \"res\": \"1\"}]}");
+                run.Play(ToAskGame.Concat(new[] { "send AskGameWindow OnClickChoose type0/2", "show" }).ToArray());
+                string marked = run.After("show");
+                Assert.Equal(4, System.Text.RegularExpressions.Regex.Matches(marked, @"AskGameWindow/type0/\d/result: \[sprite test_result_(yes|no)\]").Count);
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(marked, "test_result_yes"));
             }
         }
 

@@ -169,8 +169,7 @@ namespace Brirofen.Tests
                 {
                     string data = Path.Combine(run.Folder, "data");
                     EngineLoop.Setup(data, Application.persistentDataPath, Application.streamingAssetsPath, Path.Combine(AppContext.BaseDirectory, "Resources"));
-                    CoroutineProvider.sInstance.StartCoroutine(CoroutineProvider.sInstance.SetUserKindImageConfig());
-                    EngineLoop.RunSeconds(0.2f);
+                    Player.Player.Execute("send Scene SetUserKindImageConfig");
                     var config = (System.Collections.Hashtable)MiniJSON.jsonDecode(File.ReadAllText(Path.Combine(data, "Resources", "config", "userBase.txt")));
                     Assert.Equal("见习污师", ((System.Collections.Hashtable)((System.Collections.ArrayList)config["ty0"])[1])["name"]);
                     Assert.Empty((System.Collections.ArrayList)config["ty1"]);

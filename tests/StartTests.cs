@@ -16,6 +16,9 @@ namespace Brirofen.Tests
                 Assert.Equal("11", run.Sent("1")[0]["uId"]);
                 Assert.Contains("RecommendWindow/myUIScrollView/myUIWrapContent/0/mainTitle: [000000]深海里的灯[-]", screen);
                 Assert.Contains("myUIWrapContent/2/userName: 九命猫", screen);
+                // the hot carousels show the title of the item they centre on
+                Assert.Contains("RecommendWindow/officeTitleLabel: 官方活动", screen);
+                Assert.Contains("RecommendWindow/storyTitleLabel: 《小鱼的海》", screen);
             }
         }
     }

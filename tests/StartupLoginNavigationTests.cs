@@ -119,6 +119,7 @@ namespace Brirofen.Tests
                     .Concat(switchUser).Concat(new[] { "send LoginWindow QQLogin", "wait 2", "show" }).ToArray()));
                 Assert.Contains("LoginWindow/Fishlogin: [image Texture/ImageFile/kphm_zy_1", run.After("show"));
                 Assert.Contains("RecommendWindow/mainMenuPrefab(Clone)/noticePoint/numberLabel: 2", run.After("show", 2));
+                Assert.DoesNotContain("RecommendWindow/mainMenuPrefab/", run.After("show", 2));
                 var logins = run.Sent("1");
                 Assert.Equal(new[] { "11", "sinaweibo_user_1", "wechat_user_1", "qq_user_1" }, logins.Select(l => l["uId"]));
                 Assert.Equal(new[] { "0", "1", "2" }, logins.Skip(1).Select(l => l["pty"]));

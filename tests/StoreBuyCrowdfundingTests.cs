@@ -252,7 +252,7 @@ namespace Brirofen.Tests
                 VoteCard(run);
                 Play(run, "click myUIWrapContent/2", "wait 2", "show", "send CrowdfundingInfoWindow OnClickShowJoin", "wait 1", "send RewardTipWindow Join", "wait 1", "show",
                     "wait 5", "send CrowdfundingInfoWindow OnClickBack", "wait 1",
-                    "click myUIWrapContent/3", "wait 2", "send CandidatesInfoWindow MoreOldsCallback", "wait 2", "show",
+                    "click myUIWrapContent/3", "wait 2", "drag CandidatesInfoWindow/MainScroolView -2000", "wait 2", "show",
                     "send CandidatesInfoWindow OnClickJoin", "wait 1", "send CandidatesInfoWindow OnClickBack", "wait 1",
                     "click myUIWrapContent/4", "wait 3", "click VoteItem(Clone)/v2", "wait 1", "click CardImage/00000", "wait 1", "show");
                 string crow = run.After("show");
@@ -312,7 +312,7 @@ namespace Brirofen.Tests
                 run.Reply("41", System.IO.File.ReadAllText(System.IO.Path.Combine(run.Folder, "replies", "41.json")).Replace("\"cards\": [\"2001\", \"2002\"]", "\"cards\": []"));
                 run.Reply("86", "{\"ty\":\"86\",\"cd\":\"-1\"}");
                 VoteCard(run);
-                Play(run, "click myUIWrapContent/3", "wait 2", "send CandidatesInfoWindow MoreOldsCallback", "wait 2", "show",
+                Play(run, "click myUIWrapContent/3", "wait 2", "drag CandidatesInfoWindow/MainScroolView -2000", "wait 3", "show",
                     "send CandidatesInfoWindow OnClickBack", "wait 1", "click myUIWrapContent/4", "wait 3", "click VoteItem(Clone)/v2", "show");
                 Assert.Equal("0", run.Sent("49")[0]["no"]);
                 Assert.Contains("CandidatesInfoWindow/refreshPrefab(Clone)/downLoadingLabel: 暂无更多", run.After("show"));

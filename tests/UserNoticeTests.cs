@@ -39,7 +39,7 @@ namespace Brirofen.Tests
                 Named(run, "林小鱼");
                 Play(run, "show",
                     "send UserInfoWindow OnClickGoChangeUserInfo", "wait 2",
-                    "send UserInfoChangeWindow ChooseScroll BtnImage", "wait 1", "show",
+                    "click UserInfoChangeWindow/BtnImage", "wait 1", "show",
                     "click UserInfoChangeWindow/mGrid/1", "type UserInfoChangeWindow/mainNameInput 海里的林小鱼",
                     "send UserInfoChangeWindow SaveInfo", "wait 1",
                     "send UserInfoChangeWindow GoBack", "wait 2", "show");

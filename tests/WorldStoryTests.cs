@@ -20,6 +20,8 @@ namespace Brirofen.Tests
                     "send PanelWorld1 OnClickHotAuthorButton", "wait 1", "show");
                 Assert.Contains(Lines + "0/302/titleLabel: 月亮邮局", run.After("show"));
                 Assert.Contains(Lines + "1/304/titleLabel: 雨夜车站", run.After("show"));
+                Assert.Contains(Lines + "0/301/tag1/tagLabelList1: 海洋", run.After("show"));
+                Assert.DoesNotContain("302/tag1/", run.After("show"));
                 Assert.Contains("PanelWorld1/hotStoryParent/hotStoryGridParent/0/seeLabel: 1.2万", run.After("show", 2));
                 Assert.DoesNotContain(Lines, run.After("show", 2));
                 string authors = run.After("show", 3);
@@ -35,7 +37,7 @@ namespace Brirofen.Tests
             using (var run = new ClientRun())
             {
                 run.Play("wait 3", World, "wait 2", "send " + Lines + "0 OnClickItem 301", "wait 2", "show",
-                    "click StoryInfoWindow/chapterInfoGrid/0", "wait 2", "send StoryReadWindow SendCallback 0", "wait 3", "show",
+                    "click StoryInfoWindow/chapterInfoGrid/0", "wait 2", "drag StoryReadWindow/MainScroolView -2000", "wait 3", "show",
                     "key escape", "wait 1", "key escape", "wait 1", "show");
                 string story = run.After("show");
                 Assert.Contains("StoryInfoWindow/StoryTitle: 深海灯塔", story);

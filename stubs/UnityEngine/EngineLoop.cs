@@ -16,8 +16,11 @@ namespace UnityEngine
         static readonly List<Invocation> invocations = new List<Invocation>();
         static readonly List<(Object obj, float due)> pendingDestroys = new List<(Object, float)>();
         internal static readonly Dictionary<string, Type[]> prefabScripts = new Dictionary<string, Type[]>();
+        internal static readonly Dictionary<(Type, string), object> fieldValues = new Dictionary<(Type, string), object>();
+        internal static readonly Dictionary<string, Type[]> childScripts = new Dictionary<string, Type[]>();
         internal static readonly Dictionary<string, List<string>> placements = new Dictionary<string, List<string>>();
         internal static readonly Dictionary<string, int> listLengths = new Dictionary<string, int>();
+        internal static readonly Dictionary<string, string[]> listNames = new Dictionary<string, string[]>();
         internal static readonly Dictionary<string, string> holders = new Dictionary<string, string>();
         internal static readonly HashSet<(Type, string)> ownObjectFields = new HashSet<(Type, string)>();
         internal static readonly HashSet<(Type, string)> emptyFields = new HashSet<(Type, string)>();
@@ -60,6 +63,12 @@ namespace UnityEngine
             prefabs.Remove(name);
         }
 
+        // Prefab data the placeholders lack: a placeholder child (or holder) of this name, a part of a window, holds these scripts.
+        public static void RegisterChildScripts(string child, params Type[] scripts)
+        {
+            childScripts[child] = scripts;
+        }
+
         // Prefab data the placeholders lack: a placeholder child of this name belongs under its sibling of that name
         // (one of several names, for windows that name the sibling differently).
         public static void RegisterPlacement(string child, string parentSibling)
@@ -88,10 +97,23 @@ namespace UnityEngine
             emptyFields.Add((script, field));
         }
 
+        // Prefab data the placeholders lack: this field of this script (or of a script derived from it) has this value.
+        public static void RegisterFieldValue(Type script, string field, object value)
+        {
+            fieldValues[(script, field)] = value;
+        }
+
         // Prefab data the placeholders lack: a list or array field of this name holds that many placeholders.
         public static void RegisterListLength(string field, int length)
         {
             listLengths[field] = length;
+        }
+
+        // Prefab data the placeholders lack: a list or array field of this name holds placeholders of these names.
+        public static void RegisterListNames(string field, params string[] names)
+        {
+            listNames[field] = names;
+            listLengths[field] = names.Length;
         }
 
         internal static GameObject Prefab(string name)
@@ -265,8 +287,11 @@ namespace UnityEngine
             foreach (GameObject p in prefabs.Values) Lifecycle.DestroyGameObject(p);
             prefabs.Clear();
             prefabScripts.Clear();
+            childScripts.Clear();
+            fieldValues.Clear();
             placements.Clear();
             listLengths.Clear();
+            listNames.Clear();
             holders.Clear();
             ownObjectFields.Clear();
             emptyFields.Clear();

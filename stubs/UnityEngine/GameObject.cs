@@ -94,7 +94,9 @@ namespace UnityEngine
         {
             foreach (Component c in components)
                 if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            if (isPlaceholder && !destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && type != typeof(Transform))
+            // a prefab of the table (depth 0) holds just the project's scripts that the table names
+            if (isPlaceholder && !destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && type != typeof(Transform)
+                && (placeholderDepth > 0 || type.Assembly.GetName().Name != "Assembly-CSharp"))
                 return AddComponent(type);
             return null;
         }

@@ -238,7 +238,8 @@ namespace UnityEngine
                 any = true;
                 try
                 {
-                    m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { value });
+                    // a method that returns IEnumerator runs as a coroutine, as in the engine
+                    if (m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { value }) is IEnumerator routine) mb.StartCoroutine(routine);
                 }
                 catch (TargetInvocationException e)
                 {
@@ -436,6 +437,10 @@ namespace UnityEngine
                     if (v != null) f.SetValue(c, v);
                 }
             }
+            foreach (KeyValuePair<(Type script, string field), object> value in EngineLoop.fieldValues)
+                if (value.Key.script.IsInstanceOfType(c))
+                    for (Type t = c.GetType(); t != null; t = t.BaseType)
+                        if (t.GetField(value.Key.field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo f) f.SetValue(c, value.Value);
             // a registered placement whose sibling's field came later: the child moves under it now
             foreach (Transform child in go.transform.children.ToArray())
             {
@@ -466,7 +471,8 @@ namespace UnityEngine
                 EngineLoop.listLengths.TryGetValue(f.Name, out int n);
                 if (go.placeholderDepth >= MaxDepth || !(typeof(Object).IsAssignableFrom(et))) n = 0;
                 Array items = Array.CreateInstance(et, n);
-                for (int i = 0; i < n; i++) items.SetValue(Element(et, f.Name + i, go), i);
+                EngineLoop.listNames.TryGetValue(f.Name, out string[] names);
+                for (int i = 0; i < n; i++) items.SetValue(Element(et, names != null ? names[i] : f.Name + i, go), i);
                 if (ft.IsArray) return items;
                 System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(ft);
                 foreach (object item in items) list.Add(item);
@@ -475,6 +481,9 @@ namespace UnityEngine
             if (typeof(Texture).IsAssignableFrom(ft) && ft.IsAssignableFrom(typeof(Texture2D)))
                 return new Texture2D(2, 2) { name = f.Name };
             if (go.placeholderDepth >= MaxDepth) return null;
+            // a field named like a prefab of the table holds that prefab (the code instantiates it)
+            if (EngineLoop.prefabScripts.ContainsKey(f.Name) && (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)))
+                return ft == typeof(GameObject) ? EngineLoop.Prefab(f.Name) : (object)EngineLoop.Prefab(f.Name).GetComponent(ft);
             if (ft == typeof(GameObject)) return Child(go, f.Name);
             if (ft == typeof(Transform)) return Child(go, f.Name).transform;
             if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
@@ -494,8 +503,8 @@ namespace UnityEngine
             return typeof(Component).IsAssignableFrom(et) && !et.IsAbstract ? child.GetComponent(et) ?? child.AddComponent(et) : null;
         }
 
-        // A child named after a field; a field named like a registered prefab holds that prefab's scripts, and a
-        // registered placement puts the child under the sibling the prefab would have had it under.
+        // A child named after a field, with the scripts registered for that name; a registered placement puts the child
+        // under the sibling the prefab would have had it under.
         internal static GameObject Child(GameObject parent, string name)
         {
             GameObject child = new GameObject(name, parent.isAsset, true);
@@ -510,13 +519,15 @@ namespace UnityEngine
                 GameObject holder = new GameObject(holderName, parent.isAsset, true);
                 holder.isPlaceholder = true;
                 holder.placeholderDepth = parent.placeholderDepth + 1;
+                if (EngineLoop.childScripts.TryGetValue(holderName, out Type[] holderScripts))
+                    foreach (Type t in holderScripts) holder.AddComponent(t);
                 holder.transform.parentTransform = under;
                 under.children.Add(holder.transform);
                 under = holder.transform;
             }
             child.transform.parentTransform = under;
             under.children.Add(child.transform);
-            if (EngineLoop.prefabScripts.TryGetValue(name, out Type[] scripts))
+            if (EngineLoop.childScripts.TryGetValue(name, out Type[] scripts))
                 foreach (Type t in scripts) child.AddComponent(t);
             return child;
         }

@@ -213,6 +213,17 @@ public class UIScrollView : MonoBehaviour
 		mMoving = true;
 	}
 
+	/// <summary>A finger's move on the pressed view: the first one starts the drag; the content follows along the view's axes.</summary>
+	public void Drag(Vector2 delta)
+	{
+		if (!mDragStarted)
+		{
+			mDragStarted = true;
+			if (onDragStarted != null) onDragStarted();
+		}
+		MoveRelative(new Vector3(canMoveHorizontally ? delta.x : 0f, canMoveVertically ? delta.y : 0f, 0f));
+	}
+
 	/// <summary>Decays the momentum and reports the end of a movement once the content is at rest.</summary>
 	protected virtual void LateUpdate()
 	{

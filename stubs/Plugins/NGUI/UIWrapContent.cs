@@ -111,7 +111,7 @@ public class UIWrapContent : MonoBehaviour
 				float shift = distance < -extents ? ext2 : -ext2;
 				if (mHorizontal) pos.x += shift; else pos.y += shift;
 				distance = axis(pos) - axis(center);
-				int realIndex = Mathf.RoundToInt(axis(pos) / itemSize);
+				int realIndex = RealIndex(pos);
 				if (minIndex == maxIndex || (minIndex <= realIndex && realIndex <= maxIndex))
 				{
 					t.localPosition = pos;
@@ -132,14 +132,19 @@ public class UIWrapContent : MonoBehaviour
 		mScroll.InvalidateBounds();
 	}
 
-	/// <summary>Has the item filled: realIndex is its place in the list (negative downwards, as in NGUI).</summary>
+	/// <summary>The place in the list of an item at that position (negative downwards, as in NGUI).</summary>
+	protected virtual int RealIndex(Vector3 localPosition)
+	{
+		return (mScroll != null && mScroll.movement == UIScrollView.Movement.Vertical)
+			? Mathf.RoundToInt(localPosition.y / itemSize)
+			: Mathf.RoundToInt(localPosition.x / itemSize);
+	}
+
+	/// <summary>Has the item filled: realIndex is its place in the list.</summary>
 	protected virtual void UpdateItem(Transform item, int index)
 	{
 		if (onInitializeItem == null) return;
-		int realIndex = (mScroll != null && mScroll.movement == UIScrollView.Movement.Vertical)
-			? Mathf.RoundToInt(item.localPosition.y / itemSize)
-			: Mathf.RoundToInt(item.localPosition.x / itemSize);
-		onInitializeItem(item.gameObject, index, realIndex);
+		onInitializeItem(item.gameObject, index, RealIndex(item.localPosition));
 	}
 }
 
@@ -185,7 +190,7 @@ public class UICenterOnChild : MonoBehaviour
 	/// <summary>Centers on the active child nearest to the panel's centre.</summary>
 	public void Recenter()
 	{
-		if (!FindScrollView()) return;
+		if (!FindScrollView() || transform.childCount == 0) return;
 		Vector3[] corners = mScrollView.panel.worldCorners;
 		Vector3 panelCenter = new Vector3((corners[2].x + corners[0].x) * 0.5f, (corners[2].y + corners[0].y) * 0.5f, (corners[2].z + corners[0].z) * 0.5f);
 		float min = float.MaxValue;
