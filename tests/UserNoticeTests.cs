@@ -157,12 +157,18 @@ namespace Brirofen.Tests
             {
                 Play(run, "send UserInfoWindow OnClickOwnBBS", "wait 2", "show",
                     "send MyCardListWindow OnClickMyCollect", "wait 2",
-                    "send MyCollectListWindow/myUIScrollView/myUIWrapContent/0 OnClickCollect", "wait 1", "show");
+                    "send MyCollectListWindow/myUIScrollView/myUIWrapContent/0 OnClickCollect", "wait 1", "show",
+                    "send MyCollectListWindow OnClickBackButton", "wait 2", "send UserInfoWindow OnClickOwnBBS", "wait 2",
+                    "send MyCardListWindow/myUIScrollView/myUIWrapContent/1 OnClickDelete", "send DeleteWindow OnClickSureDelete", "wait 2",
+                    "send MyCardListWindow/myUIScrollView/myUIWrapContent/0 OnClickDelete", "send DeleteWindow OnClickSureDelete", "wait 2", "show");
                 Assert.Contains("MyCardListWindow/CountNumberLabel: (2)", run.After("show"));
                 Assert.Contains("MyCardListWindow/myUIScrollView/myUIWrapContent/1/mainTitle: [000000]漂流瓶的回信[-]", run.After("show"));
                 Assert.Contains("MyCollectListWindow/myUIScrollView/myUIWrapContent/0/mainTitle: [000000]月亮邮局[-]", run.After("show", 2));
                 Assert.Contains("MyCollectListWindow/myUIScrollView/myUIWrapContent/0/collectButton/Sprite: [sprite posts_icon_collect]", run.After("show", 2));
                 Assert.Equal("1002", run.Sent("17")[0]["id"]);
+                Assert.Equal(2, run.Sent("55").Count);
+                Assert.Contains("MyCardListWindow/CountNumberLabel: (0)", run.After("show", 3));
+                Assert.DoesNotContain("MyCardListWindow/myUIScrollView/myUIWrapContent/0", run.After("show", 3));
             }
         }
 

@@ -347,6 +347,10 @@ public class MyCardListWindowController : LoopAndRefreshBase
                 }
             }
         }
+        else
+        {
+            ToolScript.DestoryGameobjectList(itemObjList);
+        }
         SetWrapContentMinAndMaxValue();
         ToolScript.SortWidgetList(itemObjList);
         CountNumberLabel.text = "(" + MyUserInfoManager.sInstance.CardNumber + ")";
