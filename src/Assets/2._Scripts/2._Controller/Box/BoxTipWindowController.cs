@@ -47,11 +47,17 @@ public class BoxTipWindowController : TipWindowParent
 	{ 
 		callBack=finish;
 		float tempValue=0;
+		int activeCount=0;
 		for(int i=0;i<itemList.Count;i++)
 		{
-			tempValue+=SetItemInfo(itemList[i],BoxOpenManager.GetIndedxOfActiveItemInfo(i));
+			BoxActiveItemInfoClass info=BoxOpenManager.GetIndedxOfActiveItemInfo(i);
+			if(info!=null)
+			{
+				activeCount++;
+			}
+			tempValue+=SetItemInfo(itemList[i],info);
 		}
-		tempValue/=itemList.Count;
+		tempValue/=Mathf.Max(activeCount,1);
       
 		theSlider.value=tempValue;
 		if(tempValue==1)
