@@ -823,8 +823,8 @@ public partial class GetServerDataControler
                         {
                             CallBackFunction(windows, () =>
                             {
-                                windows.SendMessage("GetCardInfoSuccess", data["data"].ToString(), SendMessageOptions.DontRequireReceiver);
-                            }, "GetCardInfoSuccess", data["data"].ToString());
+                                windows.SendMessage("GetCardInfoSuccess", MiniJSON.jsonEncode(data["data"]), SendMessageOptions.DontRequireReceiver);
+                            }, "GetCardInfoSuccess", MiniJSON.jsonEncode(data["data"]));
                         }
                     }
                     else
@@ -1485,7 +1485,12 @@ public partial class GetServerDataControler
 					MyUserInfoManager.sInstance.replyCardList.Clear();
 					if(Factory.OwnValue(data,"data"))
 					{
-						tmpReplyArray = MiniJSON.jsonDecode(data["data"].ToString()) as string[];
+						temparray = (data["data"] as ArrayList) ?? (MiniJSON.jsonDecode(data["data"].ToString()) as ArrayList);
+						tmpReplyArray = new string[temparray.Count];
+						for (int i = 0; i < tmpReplyArray.Length; i++)
+						{
+							tmpReplyArray[i] = temparray[i] as string ?? MiniJSON.jsonEncode(temparray[i]);
+						}
 						foreach(string tmpString in tmpReplyArray)
 						{
 							tempHashtable = MiniJSON.jsonDecode(tmpString.ToString()) as Hashtable;
@@ -2242,7 +2247,6 @@ public partial class GetServerDataControler
                         }
                         else
                         {
-                            tmpCard = new CardSampleInfoClass();
                             tmpCard.id = tempHashtable["id"].ToString();
                             tmpCard.title = tempHashtable["title"].ToString();
                             tmpCard.imageList.Clear();
