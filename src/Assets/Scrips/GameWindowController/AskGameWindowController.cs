@@ -531,6 +531,8 @@ public class AskGameWindowController : MonoBehaviour {
 			}else{//无图无文
 				ToolScript.DisActiveObj(QuestionImage.gameObject);
 
+				SetChooseTextUI(chooseTypeList[3].transform,2,new List<string>(){string.Empty,string.Empty},result);
+
 				SetChooseType(-1);
 			}
 		}
