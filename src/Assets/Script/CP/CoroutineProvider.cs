@@ -657,9 +657,9 @@ public class CoroutineProvider : MonoBehaviour
                     {
                         Debug.Log("对应的单独头像 下载链接 不存在");
                     }
-                    if (Factory.GetInfo(data, "cd") == "0" && !string.IsNullOrEmpty(theSingleUrl))
+                    uploaded = Factory.GetInfo(data, "cd") == "0";
+                    if (uploaded && !string.IsNullOrEmpty(theSingleUrl))
                     {
-                        uploaded = true;
                         Hashtable item = new Hashtable();
                         item.Add("id", (i + 1).ToString());
                         item.Add("name", theName);
