@@ -647,7 +647,7 @@ public class StoryReadWindowController : MonoBehaviour {
 	public void RefreshItem(){
 		int minZero = -1;
 		int allItemNumber = itemObjList.Count;
-		for(int i=0;i<allItemNumber;i++){
+		for(int i=allItemNumber-1;i>=0;i--){
 
 			int tempNumber = int.Parse(itemObjList[i].name);
 			if(minZero == -1){
