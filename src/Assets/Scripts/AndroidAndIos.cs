@@ -677,7 +677,7 @@ public class AndroidAndIos : MonoBehaviour
 				content.SetImageUrl("http://cdn.example/share/h5.jpg");
 				shareFilePath = "0";
 			}
-			else
+			else if (type == "s")
 			{
 				StartCoroutine(ToolScript.DownLoadShareImage(AllTempData.sInstance.downloadImageUrl + url, type + id + ".jpg", ShowImageName));
 			}
@@ -721,7 +721,7 @@ public class AndroidAndIos : MonoBehaviour
 				content.SetImageUrl("http://cdn.example/share/h5.jpg");
 				shareFilePath = "0";
 			}
-			else
+			else if (type == "s")
 			{
 				StartCoroutine(ToolScript.DownLoadShareImage(AllTempData.sInstance.downloadImageUrl + url, type + id + ".jpg", ShowImageName));
 			}
