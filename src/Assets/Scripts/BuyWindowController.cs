@@ -213,7 +213,7 @@ public class BuyWindowController : TipWindowParent {
     public void OnChoosePayMethod(GameObject go)
     {
         ToolScript.DisActiveObj(changePayMethodObj);
-        SetInfo("5");
+        SetInfo("5", theFinish);
         AndroidAndIos.sInstance.BuyGold(buyItem, go.name);
     }
 	public void OnClickCancel(){
