@@ -622,6 +622,7 @@ public class CrowdfundingInfoWindowController : MonoBehaviour
                 else if (GetWinerList && !refreshTool.cloudMakeDownPush)
                 {
                     MoveToWinerList();
+                    SetRefreshValue();
                 }
                 GetWinerList = true;
             }
