@@ -93,6 +93,7 @@ public class SpineController : MonoBehaviour
 					int rIndex = UnityEngine.Random.Range (0, rLength);
 					string iAnimation = lD.Animations.Items [rIndex].Name;
 					
+					targetAnimation.state.End -= endDelegate;
 					targetAnimation.state.End += endDelegate;
 					targetAnimation.state.AddAnimation (0, iAnimation, false, 0);
 				}
@@ -120,6 +121,7 @@ public class SpineController : MonoBehaviour
 			if(canPlay)
 			{
 				CleanAnimation();
+				targetAnimation.state.End -= endDelegate;
 				targetAnimation.state.End += endDelegate;
 				targetAnimation.state.SetAnimation (0, aniName, loop);
 			}
@@ -142,6 +144,7 @@ public class SpineController : MonoBehaviour
 			if( targetAnimation!=null && targetAnimation.skeletonDataAsset !=null)
 			{
 				SkeletonData lD = targetAnimation.skeletonDataAsset.GetSkeletonData(false);
+				targetAnimation.state.End -= endDelegate;
 				targetAnimation.state.End += endDelegate;
 				
 				int rLength = tempSpineBaseInfo.atlasInfoDic[nowAtlasName].animationSCList.Count;
@@ -185,6 +188,7 @@ public class SpineController : MonoBehaviour
 			if( targetAnimation!=null && targetAnimation.skeletonDataAsset !=null)
 			{
 				SkeletonData lD = targetAnimation.skeletonDataAsset.GetSkeletonData(false);
+				targetAnimation.state.End -= endDelegate;
 				targetAnimation.state.End += endDelegate;
 				
 				int rLength = tempSpineBaseInfo.atlasInfoDic[nowAtlasName].animationSCList.Count;
