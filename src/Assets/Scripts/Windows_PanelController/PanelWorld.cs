@@ -67,9 +67,13 @@ public class PanelWorld : MonoBehaviour {
 		}else{
 			if(nowValue==0){
 				ToolScript.DisActiveObj(lastButton);
+			}else{
+				ToolScript.ActiveObj(lastButton);
 			}
 			if(nowValue==number-1){
 				ToolScript.DisActiveObj(nextButton);
+			}else{
+				ToolScript.ActiveObj(nextButton);
 			}
 		}
 	}
