@@ -463,6 +463,7 @@ public class UserInfoChangeWindowController : MonoBehaviour {
 			
 		MyUserInfoManager.sInstance.otherName = NowName;
 		MyUserInfoManager.sInstance.outFrameId = NowOutFrame;
+		MyUserInfoManager.sInstance.userKind = NowKind;
 		oldName = NowName;
 		oldHeadUrl = NowHeadUrl;
 		oldKind = NowKind;
