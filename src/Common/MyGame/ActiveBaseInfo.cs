@@ -29,10 +29,14 @@ public class ActiveBaseInfo
 	{
 		WWW www = new WWW(AllTempData.sInstance.downloadImageUrl + this.theTicketUrl);
 		yield return www;
-		while (www.error != null)
+		if (www.error != null)
 		{
 			www = new WWW(this.theTicketUrl);
 			yield return www;
+			if (www.error != null)
+			{
+				yield break;
+			}
 		}
 		this.theTicket = www.texture;
 		if (tex != null)
