@@ -203,7 +203,7 @@ public class LoopUIWrapContent : MonoBehaviour
                 {
                     //最右端
                     Vector2 maxValue = GetChildBoundaryValue(tempData.maxChild.GetComponent<UIWidget>());
-                    if (maxValue.y > panelBoundaryValue.x)
+                    if (maxValue.x < panelBoundaryValue.y)
                     {
                         int wrap = (int)tempData.maxChild.GetComponent<LoopWidget>().realIndex + 1;
                         if (minIndex == maxIndex || (minIndex <= wrap && wrap <= maxIndex))
