@@ -365,7 +365,7 @@ public class FakeInfo {
 			temp.introduction += UnityEngine.Random.Range(0,10).ToString();
 		}
 		temp.singleAuthor = UnityEngine.Random.Range(0,9999).ToString("00000");
-		OtherUserInfoManager.sInstance.authorList.Add(temp.singleAuthor,sInstance.SetAuthorDetailInfo(null,temp.singleAuthor));
+		OtherUserInfoManager.sInstance.authorList[temp.singleAuthor] = sInstance.SetAuthorDetailInfo(null,temp.singleAuthor);
 		randCout = UnityEngine.Random.Range(3,12);
 		for(int i=0;i<randCout;i++){
 			temp.authorList.Add(SetAuthorDetailInfo(new AuthorUserInfo(),null));
@@ -373,6 +373,9 @@ public class FakeInfo {
 		randCout = UnityEngine.Random.Range(3,22);
 		for(int i=0;i<randCout;i++){
 			StoryChapterInfoClass _temp = SetStoryChapterInfo(null,temp.id,null);
+			while(CardDetailInfoManager.sInstance.StoryChapterList.ContainsKey(_temp.id)){
+				_temp.id = UnityEngine.Random.Range(0,0xffff).ToString("00000");
+			}
 			CardDetailInfoManager.sInstance.StoryChapterList.Add(_temp.id,_temp);
 			temp.storySampleInfo.Add(_temp.id);
 		}
