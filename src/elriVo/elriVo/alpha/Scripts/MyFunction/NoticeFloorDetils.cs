@@ -100,7 +100,7 @@ public class NoticeFloorDetils : LoopAndRefreshBase
 		mfloorID = floorID;
 				WindowManager.sInstance.ShowTip (TipManagerState.WMS_Center, TipImageType.replaySuccess);
 		//刷新
-		GetServerDataControler.GDC.GetCardListInfo (gameObject, info.id, floorID, info.info.Count.ToString (), "1");
+		GetServerDataControler.GDC.GetCardListInfo (gameObject, info.cardId, floorID, info.info.Count.ToString (), "1");
 	}
 
 		public void ResetWindow ()
@@ -113,9 +113,9 @@ public class NoticeFloorDetils : LoopAndRefreshBase
 			Card.GetComponent<CardShowItem>().floorNum.gameObject.SetActive(false);
 			Card.GetComponent<CardShowItem>().newOrHotlogo.SetActive(false);
 			Card.GetComponent<UIWidget>().height = CardWidth;
-			UIEventListener.Get(BtnReportOrDel.gameObject).onClick += new UIEventListener.VoidDelegate (GotoCardDetils);
+			UIEventListener.Get(BtnReportOrDel.gameObject).onClick = new UIEventListener.VoidDelegate (GotoCardDetils);
 		if(CanOnclick ){
-		UIEventListener.Get(BtnReportOrDel.gameObject).onClick += new UIEventListener.VoidDelegate (GotoCardDetils);
+		UIEventListener.Get(BtnReportOrDel.gameObject).onClick = new UIEventListener.VoidDelegate (GotoCardDetils);
 		}
 				if (infoNum < info.info.Count) {
 						infoNum = info.info.Count; //计算到底跳过了几个数据
