@@ -23,6 +23,7 @@ public class NoticeWindowController : MyCardListWindowController
 		refreshTool.SetBaseInfo (myUIScrollView);
 		
 		FirstLogin();
+		isFirst = false;
 		if(MyUserInfoManager.sInstance.noticeState == "3"){
 			ToolScript.ActiveObj(newReplayIcon);
 		}
