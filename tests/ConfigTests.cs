@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Brirofen.Tests
 {
-    // Issue 4: each config manager reads its file: the downloaded copy under persistentDataPath when there is one,
+    // Each config manager reads its file: the downloaded copy under persistentDataPath when there is one,
     // else the one that ships in Resources.
     public class ConfigTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Brirofen.Tests
 {
-    // Issue 7: the recommend feed (hot banners, ads, refresh), the care feed, the card detail (floors, like, collect,
+    // The recommend feed (hot banners, ads, refresh), the care feed, the card detail (floors, like, collect,
     // quick reply, reply through the Android activity, report, delete, floor details, big image) and the forums
     // (lists, a new topic through the Android activity), each from the start.
     public class FeedCardForumTests

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Brirofen.Tests
 {
-    // Issue 11: the ask game, the dress-up game (crowdfunding of the game with its Spine costumes) and the activities
+    // The ask game, the dress-up game (crowdfunding of the game with its Spine costumes) and the activities
     // with their prizes, draws and reward tip, run from the start.
     public class GamesActivityTests
     {

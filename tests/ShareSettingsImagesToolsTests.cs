@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Brirofen.Tests
 {
-    // Issue 12: share, settings and tips, images, background work, scene tools.
+    // Share, settings and tips, images, background work, scene tools.
     public class ShareSettingsImagesToolsTests
     {
         // A card (ty 13) whose text links to card 1002.

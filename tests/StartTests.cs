@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Brirofen.Tests
 {
-    // Issue 5: the start runs the client from its first scene against the game server stand-in.
+    // The start runs the client from its first scene against the game server stand-in.
     public class StartTests
     {
         [Fact]

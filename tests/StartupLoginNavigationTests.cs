@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Brirofen.Tests
 {
-    // Issue 6: jobs 1-3 of shared/JOBS.md (start-up, login, navigation) run from the start.
+    // Start-up, login and navigation run from the start.
     public class StartupLoginNavigationTests
     {
         // From the start a visitor reaches the login window: Me, a members-only button, the visitor tip's sign-in button.
@@ -18,7 +18,7 @@ namespace Brirofen.Tests
 
         static string[] Then(params string[] more) => ToLoginWindow.Concat(more).ToArray();
 
-        // Job 1: the little story from config/begin, the version check, the visitor sign-in, then the config state check.
+        // The little story from config/begin, the version check, the visitor sign-in, then the config state check.
         [Fact]
         public void StartPlaysTheStoryChecksTheVersionSignsInAndChecksTheConfigs()
         {
@@ -34,7 +34,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 1: a saved sign-in that is not a visitor's is checked by its token (ty 102) and signed in again.
+        // A saved sign-in that is not a visitor's is checked by its token (ty 102) and signed in again.
         [Fact]
         public void SavedSignInIsCheckedByTokenOnTheNextStart()
         {
@@ -49,7 +49,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 1: a token the server refuses (cd -1) falls back to the visitor sign-in.
+        // A token the server refuses (cd -1) falls back to the visitor sign-in.
         [Fact]
         public void RefusedTokenSignsInAsVisitor()
         {
@@ -64,7 +64,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 1: a newer version (cd 1) shows the new-version tip with the server's text after the story; its OK opens the
+        // A newer version (cd 1) shows the new-version tip with the server's text after the story; its OK opens the
         // server's link, then the login window.
         [Fact]
         public void NewVersionShowsTheTipThenTheLoginWindow()
@@ -81,7 +81,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 1: a config the server names (ty 83) is fetched from its address and checked by its md5; once the images
+        // A config the server names (ty 83) is fetched from its address and checked by its md5; once the images
         // that it names are fetched, the start tells the story from it.
         [Fact]
         public void ConfigsAreFetchedFromTheAddressTheServerNames()
@@ -105,7 +105,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 2: a visitor reaches the login window through the visitor tip and signs in with Weibo, WeChat and QQ
+        // A visitor reaches the login window through the visitor tip and signs in with Weibo, WeChat and QQ
         // (the ShareSDK stand-in answers), each followed by the server login; switching user goes back to the login window.
         [Fact]
         public void VisitorSignsInWithWeiboWeChatAndQQ()
@@ -128,7 +128,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 2: a server login that fails (cd -1) sends the visitor to the login window, and there shows LoginFail's text.
+        // A server login that fails (cd -1) sends the visitor to the login window, and there shows LoginFail's text.
         [Fact]
         public void FailedServerLoginShowsTheLoginFailText()
         {
@@ -143,7 +143,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 2: a user whose invite code is not set yet (invSta 1) goes to the invite window after the visitor login
+        // A user whose invite code is not set yet (invSta 1) goes to the invite window after the visitor login
         // from the login window; an empty code is refused there, a typed code is sent and leads on to Recommend.
         [Fact]
         public void VisitorLoginLeadsToTheInviteWindowWhereTheCodeIsSent()
@@ -161,7 +161,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 2: an invite code already used (cd 6) shows its text and stays in the invite window.
+        // An invite code already used (cd 6) shows its text and stays in the invite window.
         [Fact]
         public void UsedInviteCodeShowsItsText()
         {
@@ -175,7 +175,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 3: the main menu switches windows; the back key closes a tip, goes back through the history, and on a
+        // The main menu switches windows; the back key closes a tip, goes back through the history, and on a
         // root window shows the out tip, whose second press quits.
         [Fact]
         public void MenuSwitchesWindowsAndTheBackKeyWalksTheHistory()
@@ -196,7 +196,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 3: the Recommend window's box button (LeftBoxButtonController) opens the box tip.
+        // The Recommend window's box button (LeftBoxButtonController) opens the box tip.
         [Fact]
         public void BoxButtonOpensTheBoxTip()
         {
@@ -208,7 +208,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 3: the notice poll (ty 63 every 60 s after sign-in) shows the new-notice tip and the menu's count.
+        // The notice poll (ty 63 every 60 s after sign-in) shows the new-notice tip and the menu's count.
         [Fact]
         public void NoticePollShowsTheNewTipAndTheMenuCount()
         {
@@ -221,7 +221,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 3: a poll answering no notices (data 0) shows no tip and hides the menu's count.
+        // A poll answering no notices (data 0) shows no tip and hides the menu's count.
         [Fact]
         public void NoticePollWithNoNoticesShowsNothing()
         {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Brirofen.Tests
 {
-    // Issue 10: the store, orders and pay (billing answers unpaid unless the test itself answers paid), buying cards at
+    // The store, orders and pay (billing answers unpaid unless the test itself answers paid), buying cards at
     // auction, crowdfunding, candidates and votes: each from the start, signed in through Weibo (visitors are sent back).
     public class StoreBuyCrowdfundingTests
     {
@@ -52,7 +52,7 @@ namespace Brirofen.Tests
         static string Bids(int count) => string.Join(",", Enumerable.Range(0, count).Select(i =>
             "{\"id\":\"r" + i + "\",\"pNum\":\"" + (200 - i * 10) + "\",\"time\":\"2016-05-02 10:00:00\",\"auId\":\"" + (400 + i) + "\",\"nNa\":\"出价人" + i + "\",\"imgUrl\":\"head/u.jpg\",\"imgVer\":\"0\",\"uTy\":\"0\",\"lv\":\"1\"}"));
 
-        // Job 14: a store item is chosen (type, number), addressed and bought with gold; the store refreshes the item.
+        // A store item is chosen (type, number), addressed and bought with gold; the store refreshes the item.
         [Fact]
         public void StoreItemIsChosenAddressedAndBoughtWithGold()
         {
@@ -78,7 +78,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 14: my souvenir orders (auction and store), and a store order's detail.
+        // My souvenir orders (auction and store), and a store order's detail.
         [Fact]
         public void OrdersAreListedAndAStoreOrderShowsItsDetail()
         {
@@ -96,7 +96,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 14: gold is bought through Alipay up to the Android activity; the pay result it reports is checked with the
+        // Gold is bought through Alipay up to the Android activity; the pay result it reports is checked with the
         // server, which answers unpaid: CoroutineProvider.TryCheckPay asks again every 15 s, and after six more the buy fails.
         [Fact]
         public void GoldPurchaseRunsToTheBillingStandInAndAnUnpaidResultFails()
@@ -115,7 +115,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 14: only a paid answer (given here by the test itself) tops the gold up.
+        // Only a paid answer (given here by the test itself) tops the gold up.
         [Fact]
         public void PaidResultGivenByTheTestTopsUpTheGold()
         {
@@ -131,7 +131,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 14 rules: a type must be chosen; a buy the server refuses fails without a refresh; a failed item answer shows the error tip.
+        // A type must be chosen; a buy the server refuses fails without a refresh; a failed item answer shows the error tip.
         [Fact]
         public void StoreChecksTheChoiceTheBuyAnswerAndTheItemAnswer()
         {
@@ -158,7 +158,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 14/15 rules: a store price follows the sale for the number bought; an auction counts down to its end
+        // A store price follows the sale for the number bought; an auction counts down to its end
         // (no server clock given: no difference to the local one) and shows zero once it is over.
         [Fact]
         public void StorePricesFollowTheSaleAndAuctionsCountDownToTheirEnd()
@@ -174,7 +174,7 @@ namespace Brirofen.Tests
             Assert.Equal("00:00:00.00", ToolScript.GetNowSubTimeFormatSubAndMilliseconds(over.subTime, over.endTime));
         }
 
-        // Job 15: an auction card shows its price and bids; a bid is sent, thanked, and the refreshed price shown; with 15
+        // An auction card shows its price and bids; a bid is sent, thanked, and the refreshed price shown; with 15
         // bids the "more" list loads the older ones.
         [Fact]
         public void AuctionTakesABidAndListsMoreBids()
@@ -206,7 +206,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 15 rules: an outbid answer (cd 1) says so and refreshes; a bid above my gold offers the shop; an ended auction shows the winning bid and takes none.
+        // An outbid answer (cd 1) says so and refreshes; a bid above my gold offers the shop; an ended auction shows the winning bid and takes none.
         [Fact]
         public void AuctionChecksOutbidGoldAndTheEnd()
         {
@@ -239,7 +239,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 16: a crowdfunding shows its goal and progress and is joined; a candidates call lists its posts and its
+        // A crowdfunding shows its goal and progress and is joined; a candidates call lists its posts and its
         // join opens the Android activity; a vote is cast; a linked image opens its page; reward heads (imageLoad) show.
         [Fact]
         public void CrowdfundingIsJoinedCandidatesListedAndAVoteCast()
@@ -277,7 +277,7 @@ namespace Brirofen.Tests
         }
     
 
-        // Job 16: the reward heads of a story page are loaded by imageLoad, placed from the right.
+        // The reward heads of a story page are loaded by imageLoad, placed from the right.
         [Fact]
         public void StoryRewardHeadsAreLoadedByImageLoad()
         {
@@ -290,7 +290,7 @@ namespace Brirofen.Tests
             }
         }
 
-        // Job 16 rules: a failed candidates answer shows the error tip; no more candidate posts says so; a failed vote
+        // A failed candidates answer shows the error tip; no more candidate posts says so; a failed vote
         // shows the error tip and takes no vote; a failed crowdfunding answer leaves the page empty.
         [Fact]
         public void CandidatesVotesAndCrowdfundingHandleFailedAnswers()

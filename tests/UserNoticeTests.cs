@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Brirofen.Tests
 {
-    // Issue 9: users (my page, home pages, my info, heads and names), follows, fans and search, my cards and
+    // Users (my page, home pages, my info, heads and names), follows, fans and search, my cards and
     // collections, notices: each from the start, signed in through Weibo where the job is not for visitors.
     public class UserNoticeTests
     {

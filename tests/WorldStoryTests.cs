@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Brirofen.Tests
 {
-    // Issue 8: the world map (story lines, hot stories, hot authors) and the stories (story page, chapter reading, floors, read time).
+    // The world map (story lines, hot stories, hot authors) and the stories (story page, chapter reading, floors, read time).
     public class WorldStoryTests
     {
         const string World = "send RecommendWindow/mainMenuPrefab(Clone) OnClickWorld";
