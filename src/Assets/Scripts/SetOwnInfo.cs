@@ -69,7 +69,7 @@ public class SetOwnInfo : MonoBehaviour
     private bool CheckName()
     {
         string tempStr = NameLabel.text;
-        if (!ToolScript.StrIsEmpty(tempStr))
+        if (!ToolScript.StrIsNotEmpty(tempStr))
         {
             infoLabel.text = "卟卟~出错了！ 信息真的都填好了？你确定？";
             NameError.spriteName = "icon_error";
@@ -84,7 +84,7 @@ public class SetOwnInfo : MonoBehaviour
     private bool CheckAddress()
     {
         string tempStr = AdressLabel.text;
-        if (!ToolScript.StrIsEmpty(tempStr))
+        if (!ToolScript.StrIsNotEmpty(tempStr))
         {
             infoLabel.text = "卟卟~出错了！ 信息真的都填好了？你确定？";
             AdressError.spriteName = "icon_error";
@@ -99,7 +99,7 @@ public class SetOwnInfo : MonoBehaviour
     private bool CheckNumber()
     {
         string tempStr = phoneLabel.text;
-        if (!ToolScript.StrIsEmpty(tempStr))
+        if (!ToolScript.StrIsNotEmpty(tempStr))
         {
             infoLabel.text = "卟卟~出错了！ 信息真的都填好了？你确定？";
             phoneNumError.spriteName = "icon_error";

@@ -1418,7 +1418,7 @@ public static class ToolScript
     /// <summary>
     /// 去掉空格后是否有内容（有内容返回true）
     /// </summary>
-    public static bool StrIsEmpty(string str)
+    public static bool StrIsNotEmpty(string str)
     {
         return !string.IsNullOrEmpty(str) && !string.IsNullOrEmpty(str.Trim());
     }

@@ -97,7 +97,7 @@ public class PanelSetting : MonoBehaviour {
 	}
 	
 	public void OnClickSendInviteCode(){
-		if(ToolScript.StrIsEmpty(codeLabel.text)){
+		if(ToolScript.StrIsNotEmpty(codeLabel.text)){
 			ToolScript.DisActiveObj(ErrorTip);
 			GetServerDataControler.GDC.SetInvite(this.gameObject,codeLabel.text.Replace(" ",string.Empty),null,null);
 		}

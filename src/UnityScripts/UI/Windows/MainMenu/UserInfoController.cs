@@ -454,7 +454,7 @@ public class UserInfoController : MonoBehaviour
 	bool inviteLock = false;
 	public void OnClickSendInviteCode()
 	{
-		if(ToolScript.StrIsEmpty(codeLabel.text) && !inviteLock)
+		if(ToolScript.StrIsNotEmpty(codeLabel.text) && !inviteLock)
 		{
 			inviteLock = true;
 			Invoke("ResetInviteLock", 2F);
