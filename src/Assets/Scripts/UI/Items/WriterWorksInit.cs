@@ -11,6 +11,7 @@ public class WriterWorksInit : MonoBehaviour {
 	public void Init(CardSampleInfoClass info,string signId)
 	{
 		ToolScript.AddTextureToDownloadList(worksShowPhoto,info.userHead,DownloadImageType.Thumbnail,signId);
+		NikeName = info.userName;
 		Title.text = info.title;
 		WriterInfo.text = NikeName;
 		DesInfo.text = info.text;
